@@ -135,7 +135,7 @@ namespace HomeRunDerby
 
             BonesToWorldSpace(Batter.AvatarRenderer, Batter.BoneTransforms, Batter.BoneWorldSpace);
 
-            if (batType == BatType.Wood)
+            if (batType == BatType.Regular)
                 DrawWoodBat();
             else
                 DrawBonusBat(gameTime);
@@ -204,7 +204,7 @@ namespace HomeRunDerby
 
             // Stars are cleared only on the first bonus frame after wood, so stars from an earlier
             // bonus period are not drawn again.
-            if (lastBatType == BatType.Wood)
+            if (lastBatType == BatType.Regular)
                 starParticleSystem.RetireAllParticles();
             // Stars are emitted at 150 per second of frame time. A 1/60 s frame gives (int)2.5 = 2
             // stars, and a frame shorter than 1/150 s adds none.

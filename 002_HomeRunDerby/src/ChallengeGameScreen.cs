@@ -539,7 +539,7 @@ namespace HomeRunDerby
                             DerbyGame.AvatarManager.ThrowAnimation.BoneTransforms;
 
                         pitcherAI.Pitch.Update( gameTime );
-                        if( pitcherAI.Pitch.PitchMode == PitchMode.PitchWait )
+                        if( pitcherAI.Pitch.PitchMode == PitchMode.HeldByPitcher )
                             baseball.Position = DerbyGame.AvatarManager.GetPitcherHandPosition();
                         else
                         {
@@ -579,7 +579,7 @@ namespace HomeRunDerby
                         {
                             //first we check for a homerun, and we always get
                             //1 point for a HR
-                            if( swing.SwingResult == SwingResult.HomeRun )
+                            if( swing.SwingResult == SwingResult.Homerun )
                             {
                                 int points = 1;
                                 bonusDisplay.DisplayHomeRunBonus( );
@@ -703,7 +703,7 @@ namespace HomeRunDerby
 
                             //a cheer for homers always goes down as they approach
                             //the stands
-                            if( swing.SwingResult == SwingResult.HomeRun &&
+                            if( swing.SwingResult == SwingResult.Homerun &&
                                 gameTracker.CanPlayCheer &&
                                 baseball.Position.Y < 30f &&
                                 baseball.Velocity.Y < 0)

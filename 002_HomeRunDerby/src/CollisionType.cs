@@ -4,6 +4,7 @@ namespace HomeRunDerby
 	{
 		Ground = 0,
 		Target = 1,
-		ScoreBoard = 2		
+		ScoreBoard = 2,
+		None = 3
 	}
 }

@@ -106,6 +106,14 @@ namespace HomeRunDerby
             get { return state; }
         }
 
+        /// <summary>
+        /// indicates the player index for this game pad
+        /// </summary>
+        public PlayerIndex PlayerIndex
+        {
+            get { return player; }
+        }
+
 
         #region DPad Held Methods
 

@@ -100,7 +100,7 @@ namespace HomeRunDerby
                 InputHelper.GamePads[DerbyGame.Player1];
 
             // in case the current pad is disconnected use the KeyboardStates
-            GamePadHelper defaultInput = ScreenManager.CheckGamePadConnected(gamePadState,
+            bool defaultInput = ScreenManager.CheckGamePadConnected(gamePadState,
                                                                              DerbyGame.Player1);
 
             if (gamePadState.BPressed || gamePadState.APressed)

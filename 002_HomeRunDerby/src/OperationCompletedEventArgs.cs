@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Audio;
-using BoxCollider360;
+using BoxCollider;
 using Microsoft.Xna.Framework.Input;
 using System.Xml.Serialization;
 

@@ -420,6 +420,8 @@ namespace HomeRunDerby
 
             foreach (GameScreen screen in currentScreens)
                 RemoveScreen(screen);
+
+            AddScreen(new TrialModePurchaseScreen(exitGame));
         }
     }
 }

@@ -3,8 +3,8 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using BoxCollider360;
-using AvatarCustomAnimation;
+using BoxCollider;
+using CustomAvatarAnimation;
 using CrowdSystem;
 
 namespace HomeRunDerby
@@ -25,7 +25,7 @@ namespace HomeRunDerby
         {
             SetCpuCore();
 
-            if (stadiumMode == StadiumMode.NightTime)
+            if (stadiumMode == StadiumMode.Night)
             {
                 // Load night stadium model
                 content.Load<Model>("Models/SkyScraper/nightTimeBuilding");

@@ -6,5 +6,6 @@ namespace HomeRunDerby
 	public enum Title
 	{
 		PlayerRookie,
+		Default,
 	}
 }

@@ -1,0 +1,46 @@
+// Stand-in for XNA 3.1: Microsoft.Xna.Framework.Content.ContentReader (reads an asset file; nested XNA objects come out blank).
+using System;
+using System.IO;
+
+namespace Microsoft.Xna.Framework.Content
+{
+    /// <summary>
+    /// A binary reader over an asset file, handed to a ContentTypeReader.
+    /// </summary>
+    public sealed class ContentReader : BinaryReader
+    {
+        #region Fields
+        private ContentManager contentManager;
+        private string assetName;
+        #endregion
+
+        #region Properties
+        /// <summary>The manager loading the asset.</summary>
+        public ContentManager ContentManager
+        {
+            get { return contentManager; }
+        }
+
+        /// <summary>The name of the asset being read.</summary>
+        public string AssetName
+        {
+            get { return assetName; }
+        }
+        #endregion
+
+        internal ContentReader(ContentManager contentManager, Stream input, string assetName)
+            : base(input)
+        {
+            this.contentManager = contentManager;
+            this.assetName = assetName;
+        }
+
+        /// <summary>
+        /// A nested object of the asset: the blank placeholder of its type; no bytes are read.
+        /// </summary>
+        public T ReadObject<T>()
+        {
+            return (T)Activator.CreateInstance(typeof(T), true);
+        }
+    }
+}

@@ -1,0 +1,424 @@
+// Stand-in for XNA 3.1: effects. No shaders run: an effect keeps the values its parameters are given
+// (and returns them), its parameters and techniques exist by whatever name the game asks for, and
+// Begin/End on the effect and its passes draw nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Microsoft.Xna.Framework.Graphics
+{
+    /// <summary>
+    /// An effect: named parameters and a technique made of passes.
+    /// </summary>
+    public class Effect
+    {
+        #region Fields
+
+        private readonly EffectParameterCollection parameters = new EffectParameterCollection();
+        private EffectTechnique currentTechnique = new EffectTechnique();
+
+        #endregion
+
+        #region Initialization
+
+        /// <summary>
+        /// The blank placeholder a content load makes.
+        /// </summary>
+        protected Effect()
+        {
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The parameters, by name; a name not seen before makes a new parameter.
+        /// </summary>
+        public EffectParameterCollection Parameters
+        {
+            get { return parameters; }
+        }
+
+        /// <summary>
+        /// The technique drawn with.
+        /// </summary>
+        public EffectTechnique CurrentTechnique
+        {
+            get { return currentTechnique; }
+            set { currentTechnique = value; }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Starts drawing with the current technique.
+        /// </summary>
+        public void Begin()
+        {
+        }
+
+        /// <summary>
+        /// Ends drawing with the current technique.
+        /// </summary>
+        public void End()
+        {
+        }
+
+        /// <summary>
+        /// Sends changed parameter values to the device between a pass's Begin and End.
+        /// </summary>
+        public void CommitChanges()
+        {
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// A pool of parameters shared between effects.
+    /// </summary>
+    public class EffectPool
+    {
+    }
+
+    /// <summary>
+    /// One named effect parameter; it holds the last value set.
+    /// </summary>
+    public class EffectParameter
+    {
+        #region Fields
+
+        private object value;
+
+        #endregion
+
+        #region Initialization
+
+        /// <summary>
+        /// A parameter holding nothing yet.
+        /// </summary>
+        internal EffectParameter()
+        {
+        }
+
+        #endregion
+
+        #region SetValue
+
+        /// <summary>Sets a float.</summary>
+        public void SetValue(float value)
+        {
+            this.value = value;
+        }
+
+        /// <summary>Sets an array of floats.</summary>
+        public void SetValue(float[] value)
+        {
+            this.value = (float[])value.Clone();
+        }
+
+        /// <summary>Sets a 2D vector.</summary>
+        public void SetValue(Vector2 value)
+        {
+            this.value = value;
+        }
+
+        /// <summary>Sets an array of 2D vectors.</summary>
+        public void SetValue(Vector2[] value)
+        {
+            this.value = (Vector2[])value.Clone();
+        }
+
+        /// <summary>Sets a vector.</summary>
+        public void SetValue(Vector3 value)
+        {
+            this.value = value;
+        }
+
+        /// <summary>Sets a 4D vector.</summary>
+        public void SetValue(Vector4 value)
+        {
+            this.value = value;
+        }
+
+        /// <summary>Sets a matrix.</summary>
+        public void SetValue(Matrix value)
+        {
+            this.value = value;
+        }
+
+        /// <summary>Sets a texture.</summary>
+        public void SetValue(Texture value)
+        {
+            this.value = value;
+        }
+
+        #endregion
+
+        #region GetValue
+
+        /// <summary>The float set, or 0.</summary>
+        public float GetValueSingle()
+        {
+            return value is float ? (float)value : 0f;
+        }
+
+        /// <summary>The first count floats set (zeros past those set).</summary>
+        public float[] GetValueSingleArray(int count)
+        {
+            float[] result = new float[count];
+            float[] set = value as float[];
+            if (set != null)
+            {
+                Array.Copy(set, result, Math.Min(count, set.Length));
+            }
+            return result;
+        }
+
+        /// <summary>The 2D vector set, or zero.</summary>
+        public Vector2 GetValueVector2()
+        {
+            return value is Vector2 ? (Vector2)value : Vector2.Zero;
+        }
+
+        /// <summary>The first count 2D vectors set (zeros past those set).</summary>
+        public Vector2[] GetValueVector2Array(int count)
+        {
+            Vector2[] result = new Vector2[count];
+            Vector2[] set = value as Vector2[];
+            if (set != null)
+            {
+                Array.Copy(set, result, Math.Min(count, set.Length));
+            }
+            return result;
+        }
+
+        /// <summary>The vector set, or zero.</summary>
+        public Vector3 GetValueVector3()
+        {
+            return value is Vector3 ? (Vector3)value : Vector3.Zero;
+        }
+
+        /// <summary>The 4D vector set, or zero.</summary>
+        public Vector4 GetValueVector4()
+        {
+            return value is Vector4 ? (Vector4)value : default(Vector4);
+        }
+
+        /// <summary>The matrix set, or identity.</summary>
+        public Matrix GetValueMatrix()
+        {
+            return value is Matrix ? (Matrix)value : Matrix.Identity;
+        }
+
+        /// <summary>The 2D texture set, or null.</summary>
+        public Texture2D GetValueTexture2D()
+        {
+            return value as Texture2D;
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// An effect's parameters, by name and made on demand.
+    /// </summary>
+    public class EffectParameterCollection
+    {
+        private readonly Dictionary<string, EffectParameter> parameters = new Dictionary<string, EffectParameter>();
+
+        /// <summary>
+        /// The parameter of a name, made if not seen before.
+        /// </summary>
+        public EffectParameter this[string name]
+        {
+            get
+            {
+                EffectParameter parameter;
+                if (!parameters.TryGetValue(name, out parameter))
+                {
+                    parameter = new EffectParameter();
+                    parameters.Add(name, parameter);
+                }
+                return parameter;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A technique: one pass.
+    /// </summary>
+    public class EffectTechnique
+    {
+        private readonly EffectPassCollection passes = new EffectPassCollection(new EffectPass());
+
+        /// <summary>
+        /// A technique with one pass.
+        /// </summary>
+        internal EffectTechnique()
+        {
+        }
+
+        /// <summary>The technique's passes.</summary>
+        public EffectPassCollection Passes
+        {
+            get { return passes; }
+        }
+    }
+
+    /// <summary>
+    /// One pass of a technique.
+    /// </summary>
+    public class EffectPass
+    {
+        /// <summary>
+        /// A pass.
+        /// </summary>
+        internal EffectPass()
+        {
+        }
+
+        /// <summary>
+        /// Starts drawing with the pass.
+        /// </summary>
+        public void Begin()
+        {
+        }
+
+        /// <summary>
+        /// Ends drawing with the pass.
+        /// </summary>
+        public void End()
+        {
+        }
+    }
+
+    /// <summary>
+    /// A technique's passes.
+    /// </summary>
+    public class EffectPassCollection : IEnumerable<EffectPass>
+    {
+        private readonly List<EffectPass> passes;
+
+        /// <summary>
+        /// A collection of the given passes.
+        /// </summary>
+        internal EffectPassCollection(params EffectPass[] passes)
+        {
+            this.passes = new List<EffectPass>(passes);
+        }
+
+        /// <summary>The pass at an index.</summary>
+        public EffectPass this[int index]
+        {
+            get { return passes[index]; }
+        }
+
+        /// <summary>How many passes there are.</summary>
+        public int Count
+        {
+            get { return passes.Count; }
+        }
+
+        /// <summary>Enumerates the passes.</summary>
+        public IEnumerator<EffectPass> GetEnumerator()
+        {
+            return passes.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+    }
+
+    /// <summary>
+    /// The built-in effect: world, view and projection, a texture, a colour and lighting switches,
+    /// each kept in the parameter of the same name.
+    /// </summary>
+    public class BasicEffect : Effect
+    {
+        #region Initialization
+
+        /// <summary>
+        /// A basic effect on a device (the pool is not used).
+        /// </summary>
+        public BasicEffect(GraphicsDevice device, EffectPool effectPool)
+        {
+            DiffuseColor = Vector3.One;
+            Alpha = 1.0f;
+            World = Matrix.Identity;
+            View = Matrix.Identity;
+            Projection = Matrix.Identity;
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>The world matrix.</summary>
+        public Matrix World
+        {
+            get { return Parameters["World"].GetValueMatrix(); }
+            set { Parameters["World"].SetValue(value); }
+        }
+
+        /// <summary>The view matrix.</summary>
+        public Matrix View
+        {
+            get { return Parameters["View"].GetValueMatrix(); }
+            set { Parameters["View"].SetValue(value); }
+        }
+
+        /// <summary>The projection matrix.</summary>
+        public Matrix Projection
+        {
+            get { return Parameters["Projection"].GetValueMatrix(); }
+            set { Parameters["Projection"].SetValue(value); }
+        }
+
+        /// <summary>The diffuse colour.</summary>
+        public Vector3 DiffuseColor
+        {
+            get { return Parameters["DiffuseColor"].GetValueVector3(); }
+            set { Parameters["DiffuseColor"].SetValue(value); }
+        }
+
+        /// <summary>The opacity.</summary>
+        public float Alpha
+        {
+            get { return Parameters["Alpha"].GetValueSingle(); }
+            set { Parameters["Alpha"].SetValue(value); }
+        }
+
+        /// <summary>The texture.</summary>
+        public Texture2D Texture
+        {
+            get { return Parameters["BasicTexture"].GetValueTexture2D(); }
+            set { Parameters["BasicTexture"].SetValue(value); }
+        }
+
+        /// <summary>Whether the texture is used.</summary>
+        public bool TextureEnabled { get; set; }
+
+        /// <summary>Whether lighting is on.</summary>
+        public bool LightingEnabled { get; set; }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Turns lighting on with the standard three-light rig.
+        /// </summary>
+        public void EnableDefaultLighting()
+        {
+            LightingEnabled = true;
+        }
+
+        #endregion
+    }
+}
