@@ -184,7 +184,7 @@ namespace HomeRunDerby
                 else if (gamePad.YPressed)
                 {
                     AudioManager.Instance.PlayNavSound(NavSound.Click);
-                    this.ScreenManager.AddScreen(new HelpScreen(HelpType.HowToPlay, true, false, DerbyGame.Player1));
+                    this.ScreenManager.AddScreen(new HelpScreen(HelpType.HowToPlay, true, true, DerbyGame.Player1));
                 }
                 else if (gamePad.XPressed)
                 {

@@ -1,12 +1,11 @@
 /*
  * Draws the daytime sun's glow and lens flare. The sun is infinitely far away in the direction the
  * light comes from (the opposite of LightManager.LensFlareLightDirection), so only the camera's
- * rotation matters: the view's translation is dropped before projecting. When the sun lies in
- * front of the camera and inside the screen, a glow is drawn on it and the flare sprites are
- * strung along the line from the sun through the centre of the screen, as reflections inside a
- * camera lens would be. Nothing can hide the sun here, so it counts as visible whenever it is in
- * front of the camera and its glow reaches the screen. The owner sets View and Projection before
- * each Draw.
+ * rotation matters: the view's translation is dropped before projecting. While the sun is
+ * visible, a glow is drawn on it and the flare sprites are strung along the line from the sun
+ * through the centre of the screen, as reflections inside a camera lens would be. Nothing can hide
+ * the sun here, so it counts as visible whenever it is in front of the camera and its glow reaches
+ * the screen. The owner sets View and Projection before each Draw.
  */
 #region Using Statements
 using System;

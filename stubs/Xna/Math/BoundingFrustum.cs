@@ -80,6 +80,5 @@ namespace Microsoft.Xna.Framework
             }
             result = crossing ? ContainmentType.Intersects : ContainmentType.Contains;
         }
-
     }
 }

@@ -28,11 +28,6 @@ namespace Microsoft.Xna.Framework.Graphics
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
-            : this(r, g, b, 1f)
-        {
-        }
-
         public Color(float r, float g, float b, float a)
         {
             this.r = ToByte(r);
@@ -128,11 +123,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public override int GetHashCode()
         {
             return (a << 24) | (r << 16) | (g << 8) | b;
-        }
-
-        public override string ToString()
-        {
-            return "{R:" + r + " G:" + g + " B:" + b + " A:" + a + "}";
         }
     }
 }

@@ -68,7 +68,7 @@ namespace Microsoft.Xna.Framework
             return CreateScale(scales.X, scales.Y, scales.Z);
         }
 
-        public static Matrix CreateScale(float xScale, float yScale, float zScale)
+        private static Matrix CreateScale(float xScale, float yScale, float zScale)
         {
             Matrix result = Identity;
             result.M11 = xScale;

@@ -52,10 +52,5 @@ namespace Microsoft.Xna.Framework
         {
             return X ^ Y ^ Width ^ Height;
         }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + " Width:" + Width + " Height:" + Height + "}";
-        }
     }
 }

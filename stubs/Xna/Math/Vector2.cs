@@ -18,12 +18,6 @@ namespace Microsoft.Xna.Framework
             Y = y;
         }
 
-        public Vector2(float value)
-        {
-            X = value;
-            Y = value;
-        }
-
         public static Vector2 Zero { get { return new Vector2(0f, 0f); } }
         public static Vector2 One { get { return new Vector2(1f, 1f); } }
 
@@ -72,11 +66,6 @@ namespace Microsoft.Xna.Framework
             return new Vector2(value.X * scaleFactor, value.Y * scaleFactor);
         }
 
-        public static Vector2 operator *(float scaleFactor, Vector2 value)
-        {
-            return new Vector2(value.X * scaleFactor, value.Y * scaleFactor);
-        }
-
         public static Vector2 operator /(Vector2 value, float divider)
         {
             return new Vector2(value.X / divider, value.Y / divider);
@@ -105,11 +94,6 @@ namespace Microsoft.Xna.Framework
         public override int GetHashCode()
         {
             return X.GetHashCode() ^ Y.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + "}";
         }
     }
 }

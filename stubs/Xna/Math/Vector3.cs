@@ -27,13 +27,6 @@ namespace Microsoft.Xna.Framework
             Z = value;
         }
 
-        public Vector3(Vector2 value, float z)
-        {
-            X = value.X;
-            Y = value.Y;
-            Z = z;
-        }
-
         public static Vector3 Zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 One { get { return new Vector3(1f, 1f, 1f); } }
         public static Vector3 Up { get { return new Vector3(0f, 1f, 0f); } }
@@ -141,24 +134,9 @@ namespace Microsoft.Xna.Framework
             return new Vector3(-value.X, -value.Y, -value.Z);
         }
 
-        public static Vector3 operator *(Vector3 value1, Vector3 value2)
-        {
-            return new Vector3(value1.X * value2.X, value1.Y * value2.Y, value1.Z * value2.Z);
-        }
-
         public static Vector3 operator *(Vector3 value, float scaleFactor)
         {
             return new Vector3(value.X * scaleFactor, value.Y * scaleFactor, value.Z * scaleFactor);
-        }
-
-        public static Vector3 operator *(float scaleFactor, Vector3 value)
-        {
-            return new Vector3(value.X * scaleFactor, value.Y * scaleFactor, value.Z * scaleFactor);
-        }
-
-        public static Vector3 operator /(Vector3 value, float divider)
-        {
-            return new Vector3(value.X / divider, value.Y / divider, value.Z / divider);
         }
 
         public static bool operator ==(Vector3 value1, Vector3 value2)
@@ -184,11 +162,6 @@ namespace Microsoft.Xna.Framework
         public override int GetHashCode()
         {
             return X.GetHashCode() ^ Y.GetHashCode() ^ Z.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return "{X:" + X + " Y:" + Y + " Z:" + Z + "}";
         }
     }
 }
