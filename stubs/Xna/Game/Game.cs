@@ -32,7 +32,6 @@ namespace Microsoft.Xna.Framework
         private bool componentsInitialized;
         private bool exitRequested;
         private bool isFixedTimeStep = true;
-        private TimeSpan targetElapsedTime = FrameTime;
         private Stopwatch pacingClock = new Stopwatch();
         private long pacedFrames;
         #endregion
@@ -73,13 +72,6 @@ namespace Microsoft.Xna.Framework
         {
             get { return isFixedTimeStep; }
             set { isFixedTimeStep = value; }
-        }
-
-        /// <summary>Kept for the game to set; every frame advances the clock by 1/60 s anyway.</summary>
-        public TimeSpan TargetElapsedTime
-        {
-            get { return targetElapsedTime; }
-            set { targetElapsedTime = value; }
         }
 
         /// <summary>Set by the GraphicsDeviceManager made for this game.</summary>

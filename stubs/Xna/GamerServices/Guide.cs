@@ -34,7 +34,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         /// </summary>
         private static bool isTrialMode = true;
 
-        private static bool simulateTrialMode;
         private static NotificationPosition notificationPosition = NotificationPosition.BottomCenter;
         #endregion
 
@@ -45,16 +44,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         public static bool IsTrialMode
         {
             get { return isTrialMode; }
-        }
-
-        /// <summary>
-        /// A development setting to simulate trial mode. Kept, but it changes nothing: the game is
-        /// in trial mode whatever it says.
-        /// </summary>
-        public static bool SimulateTrialMode
-        {
-            get { return simulateTrialMode; }
-            set { simulateTrialMode = value; }
         }
 
         /// <summary>Whether the guide is on screen: never, here.</summary>

@@ -166,46 +166,10 @@ namespace Microsoft.Xna.Framework.Graphics
             return value is float ? (float)value : 0f;
         }
 
-        /// <summary>The first count floats set (zeros past those set).</summary>
-        public float[] GetValueSingleArray(int count)
-        {
-            float[] result = new float[count];
-            float[] set = value as float[];
-            if (set != null)
-            {
-                Array.Copy(set, result, Math.Min(count, set.Length));
-            }
-            return result;
-        }
-
-        /// <summary>The 2D vector set, or zero.</summary>
-        public Vector2 GetValueVector2()
-        {
-            return value is Vector2 ? (Vector2)value : Vector2.Zero;
-        }
-
-        /// <summary>The first count 2D vectors set (zeros past those set).</summary>
-        public Vector2[] GetValueVector2Array(int count)
-        {
-            Vector2[] result = new Vector2[count];
-            Vector2[] set = value as Vector2[];
-            if (set != null)
-            {
-                Array.Copy(set, result, Math.Min(count, set.Length));
-            }
-            return result;
-        }
-
         /// <summary>The vector set, or zero.</summary>
         public Vector3 GetValueVector3()
         {
             return value is Vector3 ? (Vector3)value : Vector3.Zero;
-        }
-
-        /// <summary>The 4D vector set, or zero.</summary>
-        public Vector4 GetValueVector4()
-        {
-            return value is Vector4 ? (Vector4)value : default(Vector4);
         }
 
         /// <summary>The matrix set, or identity.</summary>

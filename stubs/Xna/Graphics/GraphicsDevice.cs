@@ -339,27 +339,15 @@ namespace Microsoft.Xna.Framework.Graphics
     }
 
     /// <summary>
-    /// One vertex stream: the vertex buffer it reads and where.
+    /// One vertex stream: nothing is drawn, so nothing reads it.
     /// </summary>
     public class VertexStream
     {
-        /// <summary>The vertex buffer read.</summary>
-        internal VertexBuffer VertexBuffer { get; private set; }
-
-        /// <summary>Byte offset of the first vertex.</summary>
-        internal int OffsetInBytes { get; private set; }
-
-        /// <summary>Bytes from one vertex to the next.</summary>
-        internal int VertexStride { get; private set; }
-
         /// <summary>
         /// Sets the buffer the stream reads.
         /// </summary>
         public void SetSource(VertexBuffer vertexBuffer, int offsetInBytes, int vertexStride)
         {
-            VertexBuffer = vertexBuffer;
-            OffsetInBytes = offsetInBytes;
-            VertexStride = vertexStride;
         }
     }
 

@@ -67,19 +67,6 @@ namespace Microsoft.Xna.Framework.Graphics
     }
 
     /// <summary>
-    /// A cube texture (the loaded placeholder is blank).
-    /// </summary>
-    public class TextureCube : Texture
-    {
-        /// <summary>
-        /// The blank placeholder a content load makes.
-        /// </summary>
-        protected TextureCube()
-        {
-        }
-    }
-
-    /// <summary>
     /// A texture the back buffer is copied into.
     /// </summary>
     public class ResolveTexture2D : Texture2D

@@ -101,7 +101,7 @@ namespace Microsoft.Xna.Framework.Content
             if (reader == null)
                 throw new ContentLoadException("Error loading \"" + assetName + "\". No reader for " + type.FullName + ".");
             using (Stream stream = File.OpenRead(path))
-            using (ContentReader input = new ContentReader(this, stream, assetName))
+            using (ContentReader input = new ContentReader(stream))
             {
                 return reader.Read(input, default(T));
             }

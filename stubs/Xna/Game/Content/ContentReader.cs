@@ -9,30 +9,9 @@ namespace Microsoft.Xna.Framework.Content
     /// </summary>
     public sealed class ContentReader : BinaryReader
     {
-        #region Fields
-        private ContentManager contentManager;
-        private string assetName;
-        #endregion
-
-        #region Properties
-        /// <summary>The manager loading the asset.</summary>
-        public ContentManager ContentManager
-        {
-            get { return contentManager; }
-        }
-
-        /// <summary>The name of the asset being read.</summary>
-        public string AssetName
-        {
-            get { return assetName; }
-        }
-        #endregion
-
-        internal ContentReader(ContentManager contentManager, Stream input, string assetName)
+        internal ContentReader(Stream input)
             : base(input)
         {
-            this.contentManager = contentManager;
-            this.assetName = assetName;
         }
 
         /// <summary>

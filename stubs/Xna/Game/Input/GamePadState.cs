@@ -56,18 +56,6 @@ namespace Microsoft.Xna.Framework.Input
             this.triggers = triggers;
             this.down = down;
         }
-
-        /// <summary>Whether all the given buttons are down.</summary>
-        public bool IsButtonDown(Buttons button)
-        {
-            return (down & button) == button;
-        }
-
-        /// <summary>Whether all the given buttons are up.</summary>
-        public bool IsButtonUp(Buttons button)
-        {
-            return (down & button) == 0;
-        }
     }
 
     /// <summary>

@@ -13,10 +13,7 @@ namespace Microsoft.Xna.Framework.Net
     public sealed class NetworkSession : IDisposable
     {
         #region Fields
-        private readonly NetworkSessionProperties sessionProperties;
-        private readonly List<NetworkGamer> allGamers = new List<NetworkGamer>();
         private readonly List<LocalNetworkGamer> localGamers = new List<LocalNetworkGamer>();
-        private readonly GamerCollection<NetworkGamer> allGamersView;
         private readonly GamerCollection<LocalNetworkGamer> localGamersView;
         private readonly Queue<NetworkGamer> joinedToReport = new Queue<NetworkGamer>();
         private NetworkSessionState sessionState = NetworkSessionState.Lobby;
@@ -47,30 +44,17 @@ namespace Microsoft.Xna.Framework.Net
             get { return true; }
         }
 
-        /// <summary>Every gamer in the session.</summary>
-        public GamerCollection<NetworkGamer> AllGamers
-        {
-            get { return allGamersView; }
-        }
-
         /// <summary>The gamers of this console in the session.</summary>
         public GamerCollection<LocalNetworkGamer> LocalGamers
         {
             get { return localGamersView; }
         }
 
-        /// <summary>The properties the session was created with.</summary>
-        public NetworkSessionProperties SessionProperties
-        {
-            get { return sessionProperties; }
-        }
         #endregion
 
         #region Initialization
-        private NetworkSession(NetworkSessionProperties sessionProperties)
+        private NetworkSession()
         {
-            this.sessionProperties = sessionProperties ?? new NetworkSessionProperties();
-            allGamersView = new GamerCollection<NetworkGamer>(allGamers);
             localGamersView = new GamerCollection<LocalNetworkGamer>(localGamers);
         }
 
@@ -83,7 +67,7 @@ namespace Microsoft.Xna.Framework.Net
         {
             CheckCanUse(sessionType);
 
-            NetworkSession session = new NetworkSession(sessionProperties);
+            NetworkSession session = new NetworkSession();
             foreach (SignedInGamer signedInGamer in Gamer.SignedInGamers)
             {
                 if (session.localGamers.Count == maxLocalGamers)
@@ -91,7 +75,6 @@ namespace Microsoft.Xna.Framework.Net
 
                 LocalNetworkGamer gamer = new LocalNetworkGamer(signedInGamer, session.localGamers.Count == 0);
                 session.localGamers.Add(gamer);
-                session.allGamers.Add(gamer);
                 session.joinedToReport.Enqueue(gamer);
             }
             return session;
@@ -105,18 +88,6 @@ namespace Microsoft.Xna.Framework.Net
         {
             CheckCanUse(sessionType);
             return new AvailableNetworkSessionCollection(new List<AvailableNetworkSession>());
-        }
-
-        /// <summary>
-        /// Find, begun asynchronously; it completes at once.
-        /// </summary>
-        public static IAsyncResult BeginFind(NetworkSessionType sessionType, int maxLocalGamers,
-            NetworkSessionProperties searchProperties, AsyncCallback callback, object asyncState)
-        {
-            CheckCanUse(sessionType);
-            return CompletedAsyncResult.Complete(
-                new AvailableNetworkSessionCollection(new List<AvailableNetworkSession>()),
-                callback, asyncState);
         }
 
         /// <summary>
@@ -135,15 +106,6 @@ namespace Microsoft.Xna.Framework.Net
             if (availableSession == null)
                 throw new ArgumentNullException("availableSession");
             throw new NetworkException("The session is not available: there are no other consoles.");
-        }
-
-        /// <summary>
-        /// Join, begun asynchronously; it completes at once and EndJoin gives the outcome.
-        /// </summary>
-        public static IAsyncResult BeginJoin(AvailableNetworkSession availableSession,
-            AsyncCallback callback, object asyncState)
-        {
-            return CompletedAsyncResult.Complete(availableSession, callback, asyncState);
         }
 
         /// <summary>
@@ -199,7 +161,6 @@ namespace Microsoft.Xna.Framework.Net
                     continue;
 
                 localGamers.RemoveAt(i);
-                allGamers.Remove(gamer);
                 if (GamerLeft != null)
                     GamerLeft(this, new GamerLeftEventArgs(gamer));
             }
