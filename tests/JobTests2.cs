@@ -279,10 +279,19 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void MissingContentFileThrows()
+        public void MissingContentFileStopsTheGameWhereItIsLoaded()
         {
-            GameRun run = GameRun.Start("wait 10");
-            Assert.Throws<ContentLoadException>(() => run.Game.Content.Load<Texture2D>("Textures/NoSuchTexture"));
+            // The challenge screen loads its out marks when the game starts.
+            string strike = Path.Combine(AppContext.BaseDirectory, "Content", "Textures", "strike.xnb");
+            File.Move(strike, strike + ".gone");
+            try
+            {
+                Assert.Throws<ContentLoadException>(() => GameRun.Start(Challenge + "wait 60"));
+            }
+            finally
+            {
+                File.Move(strike + ".gone", strike);
+            }
         }
     }
 }
