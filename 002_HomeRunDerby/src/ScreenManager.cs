@@ -415,7 +415,7 @@ namespace HomeRunDerby
         /// </summary>
         public void ShowTrialPurchaseScreen(bool exitGame)
         {
-            // *** Remove all screens and go back to main Menu
+            // *** Remove all screens and show the purchase screen
             GameScreen[] currentScreens = GetScreens();
 
             foreach (GameScreen screen in currentScreens)
