@@ -125,24 +125,14 @@ namespace Microsoft.Xna.Framework.Input
     }
 
     /// <summary>
-    /// The positions of the thumbsticks, each axis from -1 to 1.
+    /// The positions of the thumbsticks: no command moves them, so they rest at the centre.
     /// </summary>
     public struct GamePadThumbSticks
     {
-        private Vector2 left;
-        private Vector2 right;
-
-        /// <summary>Sticks at the given positions.</summary>
-        internal GamePadThumbSticks(Vector2 leftThumbstick, Vector2 rightThumbstick)
-        {
-            left = leftThumbstick;
-            right = rightThumbstick;
-        }
-
         /// <summary>Position of the left stick.</summary>
-        public Vector2 Left { get { return left; } }
+        public Vector2 Left { get { return Vector2.Zero; } }
         /// <summary>Position of the right stick.</summary>
-        public Vector2 Right { get { return right; } }
+        public Vector2 Right { get { return Vector2.Zero; } }
     }
 
     /// <summary>
