@@ -43,7 +43,6 @@ namespace HomeRunDerby.Tests
             Assert.Equal(20, kept.Length);
             Assert.Equal(119, kept[0]);
             Assert.Equal(100, kept[19]);
-            Assert.Empty(scores.GetHighscores(LeaderBoardType.Global));
         }
 
         [Fact]

@@ -4,9 +4,9 @@
  * back with Decode when Storage is set and written by ForceSave. SetNewScore adds the signed-in
  * gamer's score. While the component is enabled its Update joins or creates a System Link session
  * with the given search properties and swaps local records with the other consoles in it; records
- * that arrive are kept apart with IsLocal false and make up the Friend and Global boards. When the
- * storage device is found gone, the screen manager's storage disconnected message is shown and the
- * component switches itself off.
+ * that arrive are kept apart with IsLocal false. Global holds every record known, Friend the
+ * received ones of Live friends. When the storage device is found gone, the screen manager's
+ * storage disconnected message is shown and the component switches itself off.
  */
 #region Using Statements
 using System;
@@ -138,8 +138,8 @@ namespace HomeRunDerby
 
         /// <summary>
         /// The records of a board, best first: Local holds this console's, Global every record
-        /// received from other consoles, Friend the received ones of the signed-in gamers'
-        /// friends. The list is a copy.
+        /// known (this console's and those received from other consoles), Friend the received
+        /// ones of the signed-in gamers' friends. The list is a copy.
         /// </summary>
         public IList<Highscore> GetHighscores(LeaderBoardType type)
         {
@@ -150,7 +150,9 @@ namespace HomeRunDerby
                     board.AddRange(localScores);
                     break;
                 case LeaderBoardType.Global:
+                    board.AddRange(localScores);
                     board.AddRange(receivedScores);
+                    board.Sort();
                     break;
                 case LeaderBoardType.Friend:
                     List<string> friends = GetFriendNames();

@@ -1,8 +1,8 @@
 /*
  * Lists the saved high scores, best first, one board at a time: Local (this console's scores),
- * Friends and Global (scores shared by other consoles). The panel follows the options screen: a
- * stretched title over a rule, then the board's name between arrows, then up to MaxRows rows of
- * rank and gamertag on the left and points on the right. Left and right change the board, wrapping
+ * Friends and Global (every score known, this console's and those shared by other consoles). The
+ * panel follows the options screen: a stretched title over a rule, then the board's name between
+ * arrows, then up to MaxRows rows of rank and gamertag on the left and points on the right. Left and right change the board, wrapping
  * at both ends; B or Back returns to the menu. The rows are rebuilt when the board changes and
  * whenever the highscore component reports a change.
  */

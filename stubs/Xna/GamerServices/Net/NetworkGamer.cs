@@ -1,5 +1,5 @@
 // Stand-in for XNA 3.1: Microsoft.Xna.Framework.Net.NetworkGamer, LocalNetworkGamer and
-// GamerCollection (the gamers of a session; with no peers, packets go nowhere).
+// GamerCollection (the gamers of a session; packets go to the gamers of the linked sessions).
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -34,17 +34,22 @@ namespace Microsoft.Xna.Framework.Net
     }
 
     /// <summary>
-    /// A gamer of this console in a network session. There are no other consoles, so what it
-    /// sends reaches nobody and nothing arrives for it.
+    /// A gamer of this console in a network session. The other linked sessions see it as its
+    /// Remote gamer; what it is sent waits in order until it is received.
     /// </summary>
     public sealed class LocalNetworkGamer : NetworkGamer
     {
+        private readonly NetworkSession session;
         private readonly SignedInGamer signedInGamer;
+        private readonly NetworkGamer remote;
+        private readonly Queue<KeyValuePair<byte[], NetworkGamer>> arrived = new Queue<KeyValuePair<byte[], NetworkGamer>>();
 
-        internal LocalNetworkGamer(SignedInGamer signedInGamer, bool isHost)
+        internal LocalNetworkGamer(NetworkSession session, SignedInGamer signedInGamer, bool isHost)
             : base(signedInGamer.Gamertag, isHost)
         {
+            this.session = session;
             this.signedInGamer = signedInGamer;
+            remote = new NetworkGamer(signedInGamer.Gamertag, isHost);
         }
 
         public override bool IsLocal
@@ -58,29 +63,48 @@ namespace Microsoft.Xna.Framework.Net
             get { return signedInGamer; }
         }
 
-        /// <summary>Whether a packet has arrived: never, with no peers.</summary>
+        /// <summary>This gamer as the other consoles' sessions see it.</summary>
+        internal NetworkGamer Remote
+        {
+            get { return remote; }
+        }
+
+        /// <summary>Whether a packet has arrived.</summary>
         public bool IsDataAvailable
         {
-            get { return false; }
+            get { return arrived.Count > 0; }
         }
 
         /// <summary>
-        /// Sends the written packet to the session's other consoles (there are none) and empties
-        /// the writer for the next packet.
+        /// Sends the written packet to every gamer of the session, this one included, and
+        /// empties the writer for the next packet.
         /// </summary>
         public void SendData(PacketWriter data, SendDataOptions options)
         {
             if (data == null)
                 throw new ArgumentNullException("data");
+            session.Send(this, data.ToArray());
             data.Clear();
         }
 
         /// <summary>
-        /// Reads the next arrived packet into the reader. None ever arrives here.
+        /// Reads the next arrived packet into the reader.
         /// </summary>
+        /// <returns>The packet's length in bytes.</returns>
         public int ReceiveData(PacketReader data, out NetworkGamer sender)
         {
-            throw new InvalidOperationException("No network data is available.");
+            if (arrived.Count == 0)
+                throw new InvalidOperationException("No network data is available.");
+
+            KeyValuePair<byte[], NetworkGamer> packet = arrived.Dequeue();
+            data.Load(packet.Key);
+            sender = packet.Value;
+            return packet.Key.Length;
+        }
+
+        internal void Deliver(byte[] packet, NetworkGamer sender)
+        {
+            arrived.Enqueue(new KeyValuePair<byte[], NetworkGamer>(packet, sender));
         }
     }
 

@@ -1,5 +1,6 @@
-// Stand-in for XNA 3.1: Microsoft.Xna.Framework.Net.NetworkSession (no System Link or Live peers:
-// finding finds nothing, and a created session holds only the local signed-in gamers).
+// Stand-in for XNA 3.1: Microsoft.Xna.Framework.Net.NetworkSession. System Link only, in memory:
+// the sessions created in this process find and join each other, as consoles on one link do; Live
+// session types need the online privilege, which local profiles lack. No sockets.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.GamerServices;
@@ -7,16 +8,27 @@ using Microsoft.Xna.Framework.GamerServices;
 namespace Microsoft.Xna.Framework.Net
 {
     /// <summary>
-    /// A network game session. There are no other consoles here, so a session only ever holds
-    /// the gamers signed in on this one; it ends when they have all signed out.
+    /// A network game session. A created session hosts; a joined one is linked to its host's, and
+    /// packets reach every gamer of the linked sessions. A session ends when its gamers have all
+    /// signed out, or when its host leaves.
     /// </summary>
     public sealed class NetworkSession : IDisposable
     {
         #region Fields
+        /// <summary>The host sessions open in this process, which Find searches.</summary>
+        private static readonly List<NetworkSession> openHosts = new List<NetworkSession>();
+
         private readonly List<LocalNetworkGamer> localGamers = new List<LocalNetworkGamer>();
         private readonly GamerCollection<LocalNetworkGamer> localGamersView;
         private readonly Queue<NetworkGamer> joinedToReport = new Queue<NetworkGamer>();
+        private readonly Queue<NetworkGamer> leftToReport = new Queue<NetworkGamer>();
+        private readonly NetworkSessionType sessionType;
+        private readonly NetworkSessionProperties sessionProperties;
+        private readonly bool isHost;
+        /// <summary>The host's session and those joined to it; shared by all of them.</summary>
+        private readonly List<NetworkSession> linked;
         private NetworkSessionState sessionState = NetworkSessionState.Lobby;
+        private bool hostEnded;
         private bool isDisposed;
         #endregion
 
@@ -38,10 +50,10 @@ namespace Microsoft.Xna.Framework.Net
             get { return sessionState; }
         }
 
-        /// <summary>Whether this console hosts the session: it does, having created it.</summary>
+        /// <summary>Whether this console hosts the session: it does when it created it.</summary>
         public bool IsHost
         {
-            get { return true; }
+            get { return isHost; }
         }
 
         /// <summary>The gamers of this console in the session.</summary>
@@ -53,9 +65,34 @@ namespace Microsoft.Xna.Framework.Net
         #endregion
 
         #region Initialization
-        private NetworkSession()
+        private NetworkSession(NetworkSessionType sessionType, NetworkSessionProperties sessionProperties,
+            int maxLocalGamers, NetworkSession host)
         {
+            this.sessionType = sessionType;
+            this.sessionProperties = sessionProperties;
+            isHost = host == null;
+            linked = isHost ? new List<NetworkSession>() : host.linked;
             localGamersView = new GamerCollection<LocalNetworkGamer>(localGamers);
+
+            foreach (SignedInGamer signedInGamer in Gamer.SignedInGamers)
+            {
+                if (localGamers.Count == maxLocalGamers)
+                    break;
+
+                LocalNetworkGamer gamer = new LocalNetworkGamer(this, signedInGamer, isHost && localGamers.Count == 0);
+                localGamers.Add(gamer);
+                joinedToReport.Enqueue(gamer);
+            }
+
+            // Each side learns of the other's gamers.
+            foreach (NetworkSession other in linked)
+            {
+                foreach (LocalNetworkGamer gamer in other.localGamers)
+                    joinedToReport.Enqueue(gamer.Remote);
+                foreach (LocalNetworkGamer gamer in localGamers)
+                    other.joinedToReport.Enqueue(gamer.Remote);
+            }
+            linked.Add(this);
         }
 
         /// <summary>
@@ -67,27 +104,28 @@ namespace Microsoft.Xna.Framework.Net
         {
             CheckCanUse(sessionType);
 
-            NetworkSession session = new NetworkSession();
-            foreach (SignedInGamer signedInGamer in Gamer.SignedInGamers)
-            {
-                if (session.localGamers.Count == maxLocalGamers)
-                    break;
-
-                LocalNetworkGamer gamer = new LocalNetworkGamer(signedInGamer, session.localGamers.Count == 0);
-                session.localGamers.Add(gamer);
-                session.joinedToReport.Enqueue(gamer);
-            }
+            NetworkSession session = new NetworkSession(sessionType, sessionProperties, maxLocalGamers, null);
+            openHosts.Add(session);
             return session;
         }
 
         /// <summary>
-        /// Searches for sessions of other consoles: there are none, so the collection is empty.
+        /// The open host sessions of the type whose properties match every property set in the
+        /// search; a session whose gamers have all signed out is over and is not found.
         /// </summary>
         public static AvailableNetworkSessionCollection Find(NetworkSessionType sessionType,
             int maxLocalGamers, NetworkSessionProperties searchProperties)
         {
             CheckCanUse(sessionType);
-            return new AvailableNetworkSessionCollection(new List<AvailableNetworkSession>());
+
+            List<AvailableNetworkSession> found = new List<AvailableNetworkSession>();
+            foreach (NetworkSession host in openHosts)
+            {
+                if (host.sessionType == sessionType && host.Matches(searchProperties) &&
+                    host.localGamers.Exists(gamer => Gamer.SignedInGamers.Contains(gamer.SignedInGamer)))
+                    found.Add(new AvailableNetworkSession(host, maxLocalGamers));
+            }
+            return new AvailableNetworkSessionCollection(found);
         }
 
         /// <summary>
@@ -99,13 +137,20 @@ namespace Microsoft.Xna.Framework.Net
         }
 
         /// <summary>
-        /// Joins a session found on another console. Find never finds one here.
+        /// Joins a found session: a client session linked to the host's, holding up to the
+        /// searched number of signed-in gamers.
         /// </summary>
         public static NetworkSession Join(AvailableNetworkSession availableSession)
         {
             if (availableSession == null)
                 throw new ArgumentNullException("availableSession");
-            throw new NetworkException("The session is not available: there are no other consoles.");
+
+            NetworkSession host = availableSession.Host;
+            if (!openHosts.Contains(host))
+                throw new NetworkException("The session is no longer available.");
+            CheckCanUse(host.sessionType);
+
+            return new NetworkSession(host.sessionType, host.sessionProperties, availableSession.MaxLocalGamers, host);
         }
 
         /// <summary>
@@ -133,12 +178,40 @@ namespace Microsoft.Xna.Framework.Net
                 }
             }
         }
+
+        /// <summary>
+        /// Whether every property set in the search has the same value in this session.
+        /// </summary>
+        private bool Matches(NetworkSessionProperties searchProperties)
+        {
+            for (int i = 0; i < 8; i++)
+            {
+                if (searchProperties[i].HasValue && searchProperties[i] != sessionProperties[i])
+                    return false;
+            }
+            return true;
+        }
+        #endregion
+
+        #region Data
+        /// <summary>
+        /// Hands a packet to every gamer of the linked sessions: the sender's own session sees
+        /// the sender, the others its remote view.
+        /// </summary>
+        internal void Send(LocalNetworkGamer sender, byte[] packet)
+        {
+            foreach (NetworkSession session in linked)
+            {
+                foreach (LocalNetworkGamer gamer in session.localGamers)
+                    gamer.Deliver(packet, session == this ? sender : sender.Remote);
+            }
+        }
         #endregion
 
         #region Update
         /// <summary>
-        /// Reports who joined, removes local gamers who signed out (reporting them as left), and
-        /// ends the session once none are left.
+        /// Reports who joined and who left, removes local gamers who signed out (reporting them as
+        /// left), and ends the session once none are left or its host has gone.
         /// </summary>
         public void Update()
         {
@@ -154,6 +227,13 @@ namespace Microsoft.Xna.Framework.Net
                     GamerJoined(this, new GamerJoinedEventArgs(joined));
             }
 
+            while (leftToReport.Count > 0)
+            {
+                NetworkGamer left = leftToReport.Dequeue();
+                if (GamerLeft != null)
+                    GamerLeft(this, new GamerLeftEventArgs(left));
+            }
+
             for (int i = localGamers.Count - 1; i >= 0; i--)
             {
                 LocalNetworkGamer gamer = localGamers[i];
@@ -165,23 +245,36 @@ namespace Microsoft.Xna.Framework.Net
                     GamerLeft(this, new GamerLeftEventArgs(gamer));
             }
 
-            if (localGamers.Count == 0)
+            if (localGamers.Count == 0 || hostEnded)
             {
                 sessionState = NetworkSessionState.Ended;
                 if (SessionEnded != null)
-                    SessionEnded(this, new NetworkSessionEndedEventArgs(NetworkSessionEndReason.ClientSignedOut));
+                    SessionEnded(this, new NetworkSessionEndedEventArgs(hostEnded ?
+                        NetworkSessionEndReason.HostEndedSession : NetworkSessionEndReason.ClientSignedOut));
             }
         }
         #endregion
 
         #region Dispose
         /// <summary>
-        /// Leaves the session.
+        /// Leaves the session: its gamers leave the other linked sessions, and a host that leaves
+        /// ends the session for them.
         /// </summary>
         public void Dispose()
         {
+            if (isDisposed)
+                return;
+
             isDisposed = true;
             sessionState = NetworkSessionState.Ended;
+            openHosts.Remove(this);
+            linked.Remove(this);
+            foreach (NetworkSession other in linked)
+            {
+                foreach (LocalNetworkGamer gamer in localGamers)
+                    other.leftToReport.Enqueue(gamer.Remote);
+                other.hostEnded |= isHost;
+            }
         }
         #endregion
     }

@@ -60,12 +60,17 @@ namespace Microsoft.Xna.Framework.Net
     }
 
     /// <summary>
-    /// A session of another console found by a search. Searches find none here.
+    /// A host session found by a search, with the number of local gamers that join it.
     /// </summary>
     public sealed class AvailableNetworkSession
     {
-        private AvailableNetworkSession()
+        internal readonly NetworkSession Host;
+        internal readonly int MaxLocalGamers;
+
+        internal AvailableNetworkSession(NetworkSession host, int maxLocalGamers)
         {
+            Host = host;
+            MaxLocalGamers = maxLocalGamers;
         }
     }
 

@@ -15,6 +15,15 @@ namespace Microsoft.Xna.Framework.Net
         }
 
         /// <summary>
+        /// The bytes written so far.
+        /// </summary>
+        internal byte[] ToArray()
+        {
+            Flush();
+            return ((MemoryStream)BaseStream).ToArray();
+        }
+
+        /// <summary>
         /// Empties the packet once it has been sent.
         /// </summary>
         internal void Clear()
@@ -32,6 +41,16 @@ namespace Microsoft.Xna.Framework.Net
         public PacketReader()
             : base(new MemoryStream())
         {
+        }
+
+        /// <summary>
+        /// Replaces what is left to read with a received packet.
+        /// </summary>
+        internal void Load(byte[] packet)
+        {
+            BaseStream.SetLength(0);
+            BaseStream.Write(packet, 0, packet.Length);
+            BaseStream.Position = 0;
         }
     }
 }
