@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
@@ -29,14 +30,36 @@ namespace HomeRunDerby.Tests
             Assert.Equal(TimeSpan.FromSeconds(0.2), stand.CurrentPosition);
             Assert.Equal(TimeSpan.FromSeconds(0.2), clap.CurrentPosition);
 
-            // Playing the clip already playing changes nothing; after the blend time only the
-            // new clip is left and played.
+            // Playing the clip already playing starts it again from its beginning; after the
+            // blend time only the new clip is left and played.
             blender.Play(clap);
+            Assert.Equal(TimeSpan.Zero, clap.CurrentPosition);
             blender.Update(TimeSpan.FromSeconds(0.1), true);
             Assert.Same(clap.BoneTransforms, blender.BoneTransforms);
             blender.Update(TimeSpan.FromSeconds(0.1), true);
             Assert.Equal(TimeSpan.FromSeconds(0.2), stand.CurrentPosition);
-            Assert.Equal(TimeSpan.FromSeconds(0.4), clap.CurrentPosition);
+            Assert.Equal(TimeSpan.FromSeconds(0.2), clap.CurrentPosition);
+        }
+
+        private static Effect Effect(ParticleSystem system)
+        {
+            return (Effect)typeof(ParticleSystem).GetField("particleEffect", BindingFlags.NonPublic |
+                BindingFlags.Instance).GetValue(system);
+        }
+
+        [Fact]
+        public void EachParticleSystemKeepsItsOwnEffectSettings()
+        {
+            GameRun.Start("wait 10");
+            ParticleSystem sparks = (ParticleSystem)typeof(Stadium).GetField("sparks", BindingFlags.NonPublic |
+                BindingFlags.Instance).GetValue(DerbyGame.Stadium);
+            ParticleSystem stars = (ParticleSystem)typeof(AvatarGameManager).GetField("starParticleSystem",
+                BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DerbyGame.AvatarManager);
+
+            Assert.Equal(3f, Effect(sparks).Parameters["Duration"].GetValueSingle());
+            Assert.Equal(0.8f, Effect(stars).Parameters["Duration"].GetValueSingle());
+            Assert.NotSame(Effect(sparks).Parameters["Texture"].GetValueTexture2D(),
+                Effect(stars).Parameters["Texture"].GetValueTexture2D());
         }
 
         [Fact]
@@ -46,7 +69,7 @@ namespace HomeRunDerby.Tests
             ContentManager content = new ContentManager(run.Game.Services, run.Game.Content.RootDirectory);
             SparkParticleSystem sparks = new SparkParticleSystem(run.Game, content);
             sparks.Initialize();
-            EffectParameter drawnAt = content.Load<Effect>("Effects/ParticleEffect").Parameters["CurrentTime"];
+            EffectParameter drawnAt = Effect(sparks).Parameters["CurrentTime"];
 
             // The system draws (and sets the effect's clock) only while a particle lives. Sparks
             // live 3 s: one added at 0 s and one at 1 s.

@@ -178,7 +178,7 @@ namespace HomeRunDerby.Tests
         public void Job6_AHomeRunThatMeetsATargetScoresItsBonus()
         {
             // With this seed the red target (+5) is up where the third pitch's home run flies.
-            Seed(19);
+            Seed(32);
             GameRun run = GameRun.Start(Play + EarlyLateHit + "wait 2000");
 
             Assert.Contains("GAME OVER\nPoints: 6\n", run.Output);

@@ -72,11 +72,13 @@ namespace HomeRunDerby
         #region Playback
 
         /// <summary>
-        /// Starts blending into the given animation. A blend already running is cut short:
-        /// the animation it was heading for becomes the one blended away from.
+        /// Starts blending into the given animation, from its beginning. A blend already running
+        /// is cut short: the animation it was heading for becomes the one blended away from. The
+        /// animation already playing just starts again.
         /// </summary>
         public void Play(AvatarAnimation animation)
         {
+            animation.CurrentPosition = TimeSpan.Zero;
             if (animation == currentAnimation)
                 return;
 

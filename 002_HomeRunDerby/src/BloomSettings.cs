@@ -12,8 +12,6 @@ namespace HomeRunDerby
     {
         #region Fields
 
-        public readonly string Name;
-
         /// <summary>
         /// Brightness (0 to 1) below which a pixel gives no glow.
         /// </summary>
@@ -38,11 +36,10 @@ namespace HomeRunDerby
 
         #endregion
 
-        public BloomSettings(string name, float bloomThreshold, float blurAmount,
+        public BloomSettings(float bloomThreshold, float blurAmount,
                              float bloomIntensity, float baseIntensity,
                              float bloomSaturation, float baseSaturation)
         {
-            Name = name;
             BloomThreshold = bloomThreshold;
             BlurAmount = blurAmount;
             BloomIntensity = bloomIntensity;
@@ -52,18 +49,18 @@ namespace HomeRunDerby
         }
 
         /// <summary>
-        /// Ready-made looks. The stadium uses "Stadium" (index 5): only the brightest lights and
+        /// Ready-made looks. The stadium uses Stadium (index 5): only the brightest lights and
         /// skies glow, with a short spread, over an unchanged picture.
         /// </summary>
         public static BloomSettings[] PresetSettings =
         {
-            //                Name           Thresh  Blur  Bloom  Base  BloomSat BaseSat
-            new BloomSettings("Normal",      0.3f,   4,    1.2f,  1,    1,       1),
-            new BloomSettings("Gentle",      0.1f,   3,    0.8f,  1,    1,       1),
-            new BloomSettings("Washed",      0.4f,   6,    1.8f,  1,    0.2f,    1),
-            new BloomSettings("Vivid",       0.3f,   4,    1.6f,  0.9f, 1.8f,    0.4f),
-            new BloomSettings("Dreamy",      0,      2.5f, 1,     0.3f, 1,       1),
-            new BloomSettings("Stadium",     0.45f,  2.5f, 1,     1,    1,       1),
+            //                Thresh  Blur  Bloom  Base  BloomSat BaseSat
+            new BloomSettings(0.3f,   4,    1.2f,  1,    1,       1), // Normal
+            new BloomSettings(0.1f,   3,    0.8f,  1,    1,       1), // Gentle
+            new BloomSettings(0.4f,   6,    1.8f,  1,    0.2f,    1), // Washed
+            new BloomSettings(0.3f,   4,    1.6f,  0.9f, 1.8f,    0.4f), // Vivid
+            new BloomSettings(0,      2.5f, 1,     0.3f, 1,       1), // Dreamy
+            new BloomSettings(0.45f,  2.5f, 1,     1,    1,       1), // Stadium
         };
     }
 }

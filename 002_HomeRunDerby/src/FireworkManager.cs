@@ -51,7 +51,6 @@ namespace HomeRunDerby
         private FireworkParticleSystem[] bursts;
         private SparkParticleSystem trails;
         private List<Firework> fireworks = new List<Firework>();
-        private Random random = new Random();
 
         #endregion
 
@@ -91,7 +90,7 @@ namespace HomeRunDerby
                 firework.Velocity = new Vector3(RandomBetween(-4, 4), RandomBetween(45, 55), RandomBetween(-4, 4));
                 firework.LaunchDelay = i * LaunchSpacing + RandomBetween(0, 0.3f);
                 firework.Fuse = RandomBetween(1.8f, 2.4f);
-                firework.Burst = bursts[random.Next(bursts.Length)];
+                firework.Burst = bursts[DerbyGame.Random.Next(bursts.Length)];
                 fireworks.Add(firework);
             }
         }
@@ -151,7 +150,7 @@ namespace HomeRunDerby
 
         private float RandomBetween(float min, float max)
         {
-            return min + (float)random.NextDouble() * (max - min);
+            return min + (float)DerbyGame.Random.NextDouble() * (max - min);
         }
     }
 }

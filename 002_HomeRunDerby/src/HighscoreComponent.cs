@@ -206,7 +206,7 @@ namespace HomeRunDerby
             score.When = DateTime.Now;
             score.Gamer = gamer.Gamertag;
             score.Score = points;
-            score.Message = message ?? string.Empty;
+            score.Message = message;
             score.IsLocal = true;
 
             AddScore(localScores, score);

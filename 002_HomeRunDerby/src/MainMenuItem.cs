@@ -46,13 +46,6 @@ namespace HomeRunDerby
         }
 
         private string text;
-        /// <summary>
-        /// The text shown for the item.
-        /// </summary>
-        public string Text
-        {
-            get { return text; }
-        }
 
         private bool selected;
         /// <summary>

@@ -81,7 +81,8 @@ namespace HomeRunDerby
             base.LoadContent();
 
             texture = content.Load<Texture2D>(settings.TextureName);
-            particleEffect = content.Load<Effect>("Effects/ParticleEffect");
+            // Each system sets its own values, so it needs its own copy of the shared effect.
+            particleEffect = content.Load<Effect>("Effects/ParticleEffect").Clone(GraphicsDevice);
 
             // The values that stay the same for the life of the system are set once.
             EffectParameterCollection parameters = particleEffect.Parameters;

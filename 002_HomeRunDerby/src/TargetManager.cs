@@ -111,14 +111,13 @@ namespace HomeRunDerby
             // A unit disc in the XY plane, facing +Z: a centre vertex and a ring around it.
             List<VertexPositionTexture> verts = new List<VertexPositionTexture>();
             List<int> index = new List<int>();
-            verts.Add(new VertexPositionTexture(Vector3.Zero, new Vector2(0.5f, 0.5f)));
+            verts.Add(new VertexPositionTexture(Vector3.Zero, Vector2.Zero));
             for (int i = 0; i < DiscSegments; i++)
             {
                 float angle = MathHelper.TwoPi * i / DiscSegments;
                 float x = (float)Math.Cos(angle);
                 float y = (float)Math.Sin(angle);
-                verts.Add(new VertexPositionTexture(new Vector3(x, y, 0),
-                    new Vector2(0.5f + x * 0.5f, 0.5f - y * 0.5f)));
+                verts.Add(new VertexPositionTexture(new Vector3(x, y, 0), Vector2.Zero));
 
                 // Both windings, so the disc shows from either side.
                 int current = 1 + i;
@@ -250,8 +249,6 @@ namespace HomeRunDerby
 
             Vector3 segment = nextPosition - previousPosition;
             float length = segment.Length();
-            if (length <= 0.0f)
-                return false;
 
             Target hit = null;
             float nearest = float.MaxValue;

@@ -64,13 +64,6 @@ namespace Microsoft.Xna.Framework
         protected virtual void LoadContent()
         {
         }
-
-        /// <summary>
-        /// Releases the component's content.
-        /// </summary>
-        protected virtual void UnloadContent()
-        {
-        }
         #endregion
 
         #region Draw
@@ -79,21 +72,6 @@ namespace Microsoft.Xna.Framework
         /// </summary>
         public virtual void Draw(GameTime gameTime)
         {
-        }
-        #endregion
-
-        #region Dispose
-        /// <summary>
-        /// Unloads the content when the component is disposed.
-        /// </summary>
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && contentLoaded)
-            {
-                contentLoaded = false;
-                UnloadContent();
-            }
-            base.Dispose(disposing);
         }
         #endregion
     }

@@ -72,12 +72,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         public TimeSpan CurrentPosition
         {
             get { return currentPosition; }
-        }
-
-        /// <summary>How long the animation lasts.</summary>
-        public TimeSpan Length
-        {
-            get { return PresetLength; }
+            set { currentPosition = value; }
         }
         #endregion
 

@@ -29,11 +29,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         #endregion
 
         #region Properties
-        /// <summary>The description's bytes.</summary>
-        public byte[] Description
-        {
-            get { return description; }
-        }
 
         /// <summary>The body type, read from the description.</summary>
         public AvatarBodyType BodyType

@@ -1,6 +1,5 @@
-// Stand-in for XNA 3.1: Microsoft.Xna.Framework.GamerServices.Gamer, SignedInGamer,
-// SignedInGamerCollection and the sign-in event args (local profiles, never signed in to Live).
-using System;
+// Stand-in for XNA 3.1: Microsoft.Xna.Framework.GamerServices.Gamer, SignedInGamer and
+// SignedInGamerCollection (local profiles, never signed in to Live).
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -36,13 +35,6 @@ namespace Microsoft.Xna.Framework.GamerServices
             this.gamertag = gamertag;
         }
         #endregion
-
-        #region Methods
-        public override string ToString()
-        {
-            return gamertag;
-        }
-        #endregion
     }
 
     /// <summary>
@@ -56,14 +48,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         private readonly GamerPrivileges privileges = new GamerPrivileges();
         private readonly GamerPresence presence = new GamerPresence();
         private readonly AvatarDescription avatar = AvatarDescription.CreateRandom();
-        #endregion
-
-        #region Events
-        /// <summary>Raised when a profile signs in.</summary>
-        public static event EventHandler<SignedInEventArgs> SignedIn;
-
-        /// <summary>Raised when a profile signs out.</summary>
-        public static event EventHandler<SignedOutEventArgs> SignedOut;
         #endregion
 
         #region Properties
@@ -114,18 +98,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         {
             return new FriendCollection(new List<FriendGamer>());
         }
-
-        internal static void OnSignedIn(SignedInGamer gamer)
-        {
-            if (SignedIn != null)
-                SignedIn(null, new SignedInEventArgs(gamer));
-        }
-
-        internal static void OnSignedOut(SignedInGamer gamer)
-        {
-            if (SignedOut != null)
-                SignedOut(null, new SignedOutEventArgs(gamer));
-        }
         #endregion
     }
 
@@ -169,42 +141,6 @@ namespace Microsoft.Xna.Framework.GamerServices
         internal void Remove(SignedInGamer gamer)
         {
             Items.Remove(gamer);
-        }
-    }
-
-    /// <summary>
-    /// The gamer of a SignedIn event.
-    /// </summary>
-    public class SignedInEventArgs : EventArgs
-    {
-        private readonly SignedInGamer gamer;
-
-        public SignedInEventArgs(SignedInGamer gamer)
-        {
-            this.gamer = gamer;
-        }
-
-        public SignedInGamer Gamer
-        {
-            get { return gamer; }
-        }
-    }
-
-    /// <summary>
-    /// The gamer of a SignedOut event.
-    /// </summary>
-    public class SignedOutEventArgs : EventArgs
-    {
-        private readonly SignedInGamer gamer;
-
-        public SignedOutEventArgs(SignedInGamer gamer)
-        {
-            this.gamer = gamer;
-        }
-
-        public SignedInGamer Gamer
-        {
-            get { return gamer; }
         }
     }
 }

@@ -4,8 +4,7 @@
 namespace Microsoft.Xna.Framework.GamerServices
 {
     /// <summary>
-    /// Signs local profiles in and out, keeping Gamer.SignedInGamers and raising
-    /// SignedInGamer.SignedIn and SignedOut.
+    /// Signs local profiles in and out, keeping Gamer.SignedInGamers.
     /// </summary>
     public static class Profiles
     {
@@ -25,7 +24,6 @@ namespace Microsoft.Xna.Framework.GamerServices
 
             SignedInGamer gamer = new SignedInGamer(gamertag, index);
             Gamer.SignedInGamers.Add(gamer);
-            SignedInGamer.OnSignedIn(gamer);
         }
 
         /// <summary>
@@ -38,7 +36,6 @@ namespace Microsoft.Xna.Framework.GamerServices
                 return;
 
             Gamer.SignedInGamers.Remove(gamer);
-            SignedInGamer.OnSignedOut(gamer);
         }
     }
 }

@@ -151,49 +151,16 @@ namespace Microsoft.Xna.Framework.Graphics
     }
 
     /// <summary>
-    /// One element of a vertex: where it is and what it means.
+    /// One element of a vertex: where it is and what it means. Nothing here reads it back.
     /// </summary>
     public struct VertexElement
     {
-        #region Initialization
-
         /// <summary>
         /// An element in a stream at a byte offset.
         /// </summary>
         public VertexElement(short stream, short offset, VertexElementFormat elementFormat, VertexElementMethod elementMethod, VertexElementUsage elementUsage, byte usageIndex)
-            : this()
         {
-            Stream = stream;
-            Offset = offset;
-            VertexElementFormat = elementFormat;
-            VertexElementMethod = elementMethod;
-            VertexElementUsage = elementUsage;
-            UsageIndex = usageIndex;
         }
-
-        #endregion
-
-        #region Properties
-
-        /// <summary>The stream the element is read from.</summary>
-        public short Stream { get; private set; }
-
-        /// <summary>Byte offset of the element in the vertex.</summary>
-        public short Offset { get; private set; }
-
-        /// <summary>Data type of the element.</summary>
-        public VertexElementFormat VertexElementFormat { get; private set; }
-
-        /// <summary>Tessellation method.</summary>
-        public VertexElementMethod VertexElementMethod { get; private set; }
-
-        /// <summary>Shader meaning.</summary>
-        public VertexElementUsage VertexElementUsage { get; private set; }
-
-        /// <summary>Index among elements of the same meaning.</summary>
-        public byte UsageIndex { get; private set; }
-
-        #endregion
     }
 
     /// <summary>

@@ -54,6 +54,16 @@ namespace Microsoft.Xna.Framework.Graphics
         #region Methods
 
         /// <summary>
+        /// A copy of the effect with parameters of its own, holding the values set so far.
+        /// </summary>
+        public Effect Clone(GraphicsDevice device)
+        {
+            Effect clone = new Effect();
+            parameters.CopyTo(clone.parameters);
+            return clone;
+        }
+
+        /// <summary>
         /// Starts drawing with the current technique.
         /// </summary>
         public void Begin()
@@ -102,6 +112,16 @@ namespace Microsoft.Xna.Framework.Graphics
         /// </summary>
         internal EffectParameter()
         {
+        }
+
+        /// <summary>
+        /// A parameter holding the same value.
+        /// </summary>
+        internal EffectParameter Clone()
+        {
+            EffectParameter clone = new EffectParameter();
+            clone.value = value;
+            return clone;
         }
 
         #endregion
@@ -166,18 +186,6 @@ namespace Microsoft.Xna.Framework.Graphics
             return value is float ? (float)value : 0f;
         }
 
-        /// <summary>The vector set, or zero.</summary>
-        public Vector3 GetValueVector3()
-        {
-            return value is Vector3 ? (Vector3)value : Vector3.Zero;
-        }
-
-        /// <summary>The matrix set, or identity.</summary>
-        public Matrix GetValueMatrix()
-        {
-            return value is Matrix ? (Matrix)value : Matrix.Identity;
-        }
-
         /// <summary>The 2D texture set, or null.</summary>
         public Texture2D GetValueTexture2D()
         {
@@ -209,6 +217,15 @@ namespace Microsoft.Xna.Framework.Graphics
                 }
                 return parameter;
             }
+        }
+
+        /// <summary>
+        /// Gives the other collection a copy of each parameter.
+        /// </summary>
+        internal void CopyTo(EffectParameterCollection other)
+        {
+            foreach (KeyValuePair<string, EffectParameter> parameter in parameters)
+                other.parameters[parameter.Key] = parameter.Value.Clone();
         }
     }
 
@@ -300,8 +317,8 @@ namespace Microsoft.Xna.Framework.Graphics
     }
 
     /// <summary>
-    /// The built-in effect: world, view and projection, a texture, a colour and lighting switches,
-    /// each kept in the parameter of the same name.
+    /// The built-in effect: world, view and projection, a texture, a colour and lighting switches;
+    /// the texture and the opacity are kept in parameters.
     /// </summary>
     public class BasicEffect : Effect
     {
@@ -312,11 +329,6 @@ namespace Microsoft.Xna.Framework.Graphics
         /// </summary>
         public BasicEffect(GraphicsDevice device, EffectPool effectPool)
         {
-            DiffuseColor = Vector3.One;
-            Alpha = 1.0f;
-            World = Matrix.Identity;
-            View = Matrix.Identity;
-            Projection = Matrix.Identity;
         }
 
         #endregion
@@ -324,32 +336,16 @@ namespace Microsoft.Xna.Framework.Graphics
         #region Properties
 
         /// <summary>The world matrix.</summary>
-        public Matrix World
-        {
-            get { return Parameters["World"].GetValueMatrix(); }
-            set { Parameters["World"].SetValue(value); }
-        }
+        public Matrix World { get; set; }
 
         /// <summary>The view matrix.</summary>
-        public Matrix View
-        {
-            get { return Parameters["View"].GetValueMatrix(); }
-            set { Parameters["View"].SetValue(value); }
-        }
+        public Matrix View { get; set; }
 
         /// <summary>The projection matrix.</summary>
-        public Matrix Projection
-        {
-            get { return Parameters["Projection"].GetValueMatrix(); }
-            set { Parameters["Projection"].SetValue(value); }
-        }
+        public Matrix Projection { get; set; }
 
         /// <summary>The diffuse colour.</summary>
-        public Vector3 DiffuseColor
-        {
-            get { return Parameters["DiffuseColor"].GetValueVector3(); }
-            set { Parameters["DiffuseColor"].SetValue(value); }
-        }
+        public Vector3 DiffuseColor { get; set; }
 
         /// <summary>The opacity.</summary>
         public float Alpha

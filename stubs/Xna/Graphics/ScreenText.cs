@@ -19,18 +19,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         #endregion
 
-        #region Properties
-
-        /// <summary>
-        /// The strings of the last completed frame.
-        /// </summary>
-        public static IList<string> Current
-        {
-            get { lock (sync) { return current; } }
-        }
-
-        #endregion
-
         #region Methods
 
         /// <summary>

@@ -165,16 +165,8 @@ namespace Microsoft.Xna.Framework.Graphics
         /// </summary>
         public DepthStencilBuffer(GraphicsDevice graphicsDevice, int width, int height, DepthFormat format)
         {
-            Width = width;
-            Height = height;
             Format = format;
         }
-
-        /// <summary>Width in pixels.</summary>
-        public int Width { get; private set; }
-
-        /// <summary>Height in pixels.</summary>
-        public int Height { get; private set; }
 
         /// <summary>Depth and stencil format.</summary>
         public DepthFormat Format { get; private set; }

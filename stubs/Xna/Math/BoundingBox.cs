@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework
     /// An axis-aligned box between two corners.
     /// </summary>
     [Serializable]
-    public struct BoundingBox : IEquatable<BoundingBox>
+    public struct BoundingBox
     {
         public Vector3 Min;
         public Vector3 Max;
@@ -16,31 +16,6 @@ namespace Microsoft.Xna.Framework
         {
             Min = min;
             Max = max;
-        }
-
-        public static bool operator ==(BoundingBox a, BoundingBox b)
-        {
-            return a.Min == b.Min && a.Max == b.Max;
-        }
-
-        public static bool operator !=(BoundingBox a, BoundingBox b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(BoundingBox other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is BoundingBox && this == (BoundingBox)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return Min.GetHashCode() ^ Max.GetHashCode();
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Microsoft.Xna.Framework.Graphics
     /// A colour of four bytes (red, green, blue, alpha).
     /// </summary>
     [Serializable]
-    public struct Color : IEquatable<Color>
+    public struct Color
     {
         private byte r;
         private byte g;
@@ -99,30 +99,5 @@ namespace Microsoft.Xna.Framework.Graphics
         public static Color TransparentBlack { get { return new Color(0, 0, 0, 0); } }
         public static Color White { get { return new Color(255, 255, 255, 255); } }
         public static Color Yellow { get { return new Color(255, 255, 0, 255); } }
-
-        public static bool operator ==(Color a, Color b)
-        {
-            return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
-        }
-
-        public static bool operator !=(Color a, Color b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Color other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Color && this == (Color)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return (a << 24) | (r << 16) | (g << 8) | b;
-        }
     }
 }

@@ -9,7 +9,7 @@ namespace Microsoft.Xna.Framework
     /// A 4x4 row-major matrix of floats.
     /// </summary>
     [Serializable]
-    public struct Matrix : IEquatable<Matrix>
+    public struct Matrix
     {
         public float M11, M12, M13, M14;
         public float M21, M22, M23, M24;
@@ -132,31 +132,6 @@ namespace Microsoft.Xna.Framework
         public static Matrix operator *(Matrix matrix1, Matrix matrix2)
         {
             return FromNumerics(matrix1.ToNumerics() * matrix2.ToNumerics());
-        }
-
-        public static bool operator ==(Matrix matrix1, Matrix matrix2)
-        {
-            return matrix1.ToNumerics() == matrix2.ToNumerics();
-        }
-
-        public static bool operator !=(Matrix matrix1, Matrix matrix2)
-        {
-            return !(matrix1 == matrix2);
-        }
-
-        public bool Equals(Matrix other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Matrix && this == (Matrix)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return ToNumerics().GetHashCode();
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework
     /// A plane: the points p with Dot(Normal, p) + D == 0.
     /// </summary>
     [Serializable]
-    public struct Plane : IEquatable<Plane>
+    public struct Plane
     {
         public Vector3 Normal;
         public float D;
@@ -48,31 +48,6 @@ namespace Microsoft.Xna.Framework
         public static Plane Transform(Plane plane, Matrix matrix)
         {
             return FromNumerics(System.Numerics.Plane.Transform(plane.ToNumerics(), matrix.ToNumerics()));
-        }
-
-        public static bool operator ==(Plane lhs, Plane rhs)
-        {
-            return lhs.Normal == rhs.Normal && lhs.D == rhs.D;
-        }
-
-        public static bool operator !=(Plane lhs, Plane rhs)
-        {
-            return !(lhs == rhs);
-        }
-
-        public bool Equals(Plane other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Plane && this == (Plane)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return Normal.GetHashCode() ^ D.GetHashCode();
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework
     /// A rotation as a quaternion (X, Y, Z vector part, W scalar part).
     /// </summary>
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float X;
         public float Y;
@@ -43,32 +43,6 @@ namespace Microsoft.Xna.Framework
         public static Quaternion Slerp(Quaternion quaternion1, Quaternion quaternion2, float amount)
         {
             return FromNumerics(System.Numerics.Quaternion.Slerp(quaternion1.ToNumerics(), quaternion2.ToNumerics(), amount));
-        }
-
-        public static bool operator ==(Quaternion quaternion1, Quaternion quaternion2)
-        {
-            return quaternion1.X == quaternion2.X && quaternion1.Y == quaternion2.Y
-                && quaternion1.Z == quaternion2.Z && quaternion1.W == quaternion2.W;
-        }
-
-        public static bool operator !=(Quaternion quaternion1, Quaternion quaternion2)
-        {
-            return !(quaternion1 == quaternion2);
-        }
-
-        public bool Equals(Quaternion other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Quaternion && this == (Quaternion)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return X.GetHashCode() ^ Y.GetHashCode() ^ Z.GetHashCode() ^ W.GetHashCode();
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework
     /// An integer rectangle: top-left corner, width and height.
     /// </summary>
     [Serializable]
-    public struct Rectangle : IEquatable<Rectangle>
+    public struct Rectangle
     {
         public int X;
         public int Y;
@@ -27,30 +27,5 @@ namespace Microsoft.Xna.Framework
         public int Top { get { return Y; } }
         public int Bottom { get { return Y + Height; } }
         public Point Center { get { return new Point(X + Width / 2, Y + Height / 2); } }
-
-        public static bool operator ==(Rectangle a, Rectangle b)
-        {
-            return a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
-        }
-
-        public static bool operator !=(Rectangle a, Rectangle b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Rectangle other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Rectangle && this == (Rectangle)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return X ^ Y ^ Width ^ Height;
-        }
     }
 }

@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework
     /// A two-component vector of floats.
     /// </summary>
     [Serializable]
-    public struct Vector2 : IEquatable<Vector2>
+    public struct Vector2
     {
         public float X;
         public float Y;
@@ -69,31 +69,6 @@ namespace Microsoft.Xna.Framework
         public static Vector2 operator /(Vector2 value, float divider)
         {
             return new Vector2(value.X / divider, value.Y / divider);
-        }
-
-        public static bool operator ==(Vector2 value1, Vector2 value2)
-        {
-            return value1.X == value2.X && value1.Y == value2.Y;
-        }
-
-        public static bool operator !=(Vector2 value1, Vector2 value2)
-        {
-            return !(value1 == value2);
-        }
-
-        public bool Equals(Vector2 other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is Vector2 && this == (Vector2)obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return X.GetHashCode() ^ Y.GetHashCode();
         }
     }
 }

@@ -13,11 +13,5 @@ namespace Microsoft.Xna.Framework.Content
             : base(message)
         {
         }
-
-        /// <summary>An exception with a message and its cause.</summary>
-        public ContentLoadException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 }
