@@ -12,24 +12,15 @@ namespace Microsoft.Xna.Framework.Net
     /// </summary>
     public class NetworkGamer : Gamer
     {
-        private readonly bool isHost;
-
-        internal NetworkGamer(string gamertag, bool isHost)
+        internal NetworkGamer(string gamertag)
             : base(gamertag)
         {
-            this.isHost = isHost;
         }
 
         /// <summary>Whether the gamer plays on this console.</summary>
         public virtual bool IsLocal
         {
             get { return false; }
-        }
-
-        /// <summary>Whether the gamer hosts the session.</summary>
-        public bool IsHost
-        {
-            get { return isHost; }
         }
     }
 
@@ -44,12 +35,12 @@ namespace Microsoft.Xna.Framework.Net
         private readonly NetworkGamer remote;
         private readonly Queue<KeyValuePair<byte[], NetworkGamer>> arrived = new Queue<KeyValuePair<byte[], NetworkGamer>>();
 
-        internal LocalNetworkGamer(NetworkSession session, SignedInGamer signedInGamer, bool isHost)
-            : base(signedInGamer.Gamertag, isHost)
+        internal LocalNetworkGamer(NetworkSession session, SignedInGamer signedInGamer)
+            : base(signedInGamer.Gamertag)
         {
             this.session = session;
             this.signedInGamer = signedInGamer;
-            remote = new NetworkGamer(signedInGamer.Gamertag, isHost);
+            remote = new NetworkGamer(signedInGamer.Gamertag);
         }
 
         public override bool IsLocal

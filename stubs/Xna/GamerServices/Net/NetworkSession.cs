@@ -79,7 +79,7 @@ namespace Microsoft.Xna.Framework.Net
                 if (localGamers.Count == maxLocalGamers)
                     break;
 
-                LocalNetworkGamer gamer = new LocalNetworkGamer(this, signedInGamer, isHost && localGamers.Count == 0);
+                LocalNetworkGamer gamer = new LocalNetworkGamer(this, signedInGamer);
                 localGamers.Add(gamer);
                 joinedToReport.Enqueue(gamer);
             }
