@@ -324,6 +324,11 @@ namespace HomeRunDerby.Tests
             Assert.True(cheer.Seen);
             Assert.True(boo.Seen);
             Assert.True(((CrowdSystem.Crowd)Field(DerbyGame.Stadium, "crowd")).CrowdCount > 0);
+
+            // A cheer while the boo still runs plays the cheer.
+            DerbyGame.Stadium.DoCrowdBoo(4);
+            DerbyGame.Stadium.DoCrowdCheer(2);
+            Assert.True(CrowdPlays("cheerAnimation"));
         }
 
         [Fact]

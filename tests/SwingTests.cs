@@ -46,6 +46,25 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
+        public void AnExpertPitcherStillTakesItsTimeOverTheFirstPitch()
+        {
+            GameRun.Start("wait 10");
+            PitcherAI pitcher = new PitcherAI();
+            int selected = 0;
+            pitcher.PitchSelected += (sender, e) => selected++;
+            pitcher.Difficulty = GameDifficulty.Expert;
+            pitcher.StartPitch();
+
+            // 3.25 s less 0.1 for the pitch: still deciding after 3 s, decided by 3.2 s.
+            for (int i = 0; i < 180; i++)
+                pitcher.Update(Frame);
+            Assert.Equal(0, selected);
+            for (int i = 0; i < 12; i++)
+                pitcher.Update(Frame);
+            Assert.Equal(1, selected);
+        }
+
+        [Fact]
         public void WhereTheBallIsMetDecidesHomeRunOrOut()
         {
             GameRun run = GameRun.Start("wait 10");

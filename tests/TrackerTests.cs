@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -41,6 +42,29 @@ namespace HomeRunDerby.Tests
             tracker.Update(Frame);
             tracker.Update(Frame);
             Assert.Equal(45, tracker.Points);
+        }
+
+        [Fact]
+        public void DifficultyAndItsLabelRiseAtTenAndTwentyHomeRuns()
+        {
+            ChallengeGameTracker tracker = new ChallengeGameTracker();
+            tracker.Reset();
+            string easy = tracker.DifficultyDisplay;
+
+            tracker.HomeRuns = 9;
+            tracker.CheckDifficulty();
+            Assert.Equal(GameDifficulty.Easy, tracker.GameDifficulty);
+            tracker.HomeRuns = 10;
+            tracker.CheckDifficulty();
+            Assert.Equal(GameDifficulty.Regular, tracker.GameDifficulty);
+            string regular = tracker.DifficultyDisplay;
+            tracker.HomeRuns = 20;
+            tracker.CheckDifficulty();
+            Assert.Equal(GameDifficulty.Expert, tracker.GameDifficulty);
+            Assert.Equal(3, new[] { easy, regular, tracker.DifficultyDisplay }.Distinct().Count());
+
+            tracker.Reset();
+            Assert.Equal(easy, tracker.DifficultyDisplay);
         }
 
         [Fact]

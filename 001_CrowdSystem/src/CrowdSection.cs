@@ -107,7 +107,7 @@ namespace CrowdSystem
 
 				int spriteCount = (int)(length / organizer.Row.Spacing);
 				float actualSpacing = spriteCount * organizer.Row.Spacing;
-				float spacingIncrement = (length / actualSpacing) / 2.0f;
+				float spacingIncrement = (length - actualSpacing) / 2.0f;
 				float distanceTraveled = spacingIncrement;
 				for (int i = 1; i < organizer.Row.Nodes.Count; i++)
 				{
@@ -202,6 +202,11 @@ namespace CrowdSystem
 			
 			if (vertices.Count > 0)
 			{
+				if (vertexBuffer != null)
+				{
+					vertexBuffer.Dispose();
+					indexBuffer.Dispose();
+				}
 				vertexBuffer = new VertexBuffer(device, vertices.Count * CrowdVertex.SizeInBytes, BufferUsage.None);
 				vertexBuffer.SetData<CrowdVertex>(vertices.ToArray());
 				vertexCount = vertices.Count;

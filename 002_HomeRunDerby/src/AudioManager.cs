@@ -489,7 +489,11 @@ namespace HomeRunDerby
         }
         protected override void Dispose(bool disposing)
         {
-            // Nothing to dispose
+            if (disposing)
+            {
+                themeContent.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

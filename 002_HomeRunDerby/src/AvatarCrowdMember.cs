@@ -39,10 +39,11 @@ namespace HomeRunDerby
         enum AnimationMode
         {
             Cheer,
-            Stand
+            Stand,
+            Boo
         }
         /// <summary>
-        /// Boo also uses Cheer mode, since both are timed reactions that end back in Stand.
+        /// Cheer and Boo are both timed reactions that end back in Stand.
         /// </summary>
         private AnimationMode animationMode = AnimationMode.Stand;
 
@@ -190,7 +191,7 @@ namespace HomeRunDerby
             // Passing true loops whatever clip is playing, so stand, cheer and boo repeat until
             // replaced.
             animationBlender.Update(gameTime.ElapsedGameTime, true);
-            if (animationMode == AnimationMode.Cheer)
+            if (animationMode != AnimationMode.Stand)
             {
                 elapsedCheerTime +=
                     (float)gameTime.ElapsedGameTime.TotalSeconds;
@@ -227,7 +228,7 @@ namespace HomeRunDerby
             animationBlender.Play(booAnimation);
             elapsedCheerTime = 0;
             this.cheerTime = booTime;
-            animationMode = AnimationMode.Cheer;
+            animationMode = AnimationMode.Boo;
         }
         
         public void Draw(Matrix view, Matrix projection, Vector3 position)

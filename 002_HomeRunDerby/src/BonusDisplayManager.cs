@@ -294,7 +294,7 @@ namespace HomeRunDerby
                         effect.Parameters["ReplacementColor1"].SetValue(pool[i].Color);
                         effect.Parameters["Alpha"].SetValue(pool[i].Alpha);
                         effect.Begin();
-                        screenManager.SpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+                        screenManager.SpriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
                         effect.CurrentTechnique.Passes[0].Begin();
 
                         Vector2 offset = pool[i].Position;

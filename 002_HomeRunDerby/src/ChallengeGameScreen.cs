@@ -559,7 +559,7 @@ namespace HomeRunDerby
                             int index = DerbyGame.Random.Next( 1, 100 ) % hitViewers.Count;
                             if( swing.SwingResult == SwingResult.Out &&
                                 index == 2 )
-                                index = DerbyGame.Random.Next( 0, 1 );
+                                index = DerbyGame.Random.Next( 0, 2 );
 
                             activeViewer = hitViewers[index];
                             activeViewer.Reset( swing.BallFlightRotation );
@@ -720,7 +720,7 @@ namespace HomeRunDerby
                         //cleanup and start next pitch
                         elapsedCollisionAnimation +=
                             (float)gameTime.ElapsedGameTime.TotalSeconds;
-                        if(  elapsedCollisionAnimation > 1.5f )
+                        if(  elapsedCollisionAnimation > collisionAnimationTime )
                         {
                             //reset camera and do next pitch
                             DerbyGame.Camera.SetToPlayPosition( );
@@ -838,8 +838,7 @@ namespace HomeRunDerby
                     AvatarRenderer renderer = DerbyGame.AvatarManager.Pitcher.AvatarRenderer;
                     renderer.View = DerbyGame.Camera.View;
                     renderer.Projection = DerbyGame.Camera.Projection;
-                    renderer.LightDirection = new Vector3( 0, -1, -1 );
-                    renderer.LightDirection.Normalize( );
+                    renderer.LightDirection = Vector3.Normalize( new Vector3( 0, -1, -1 ) );
 
                     renderer.World = Matrix.CreateScale( DerbyGame.AvatarManager.Pitcher.Scale ) *
                         Matrix.CreateRotationY( MathHelper.ToRadians(
@@ -935,8 +934,7 @@ namespace HomeRunDerby
             AvatarRenderer renderer = DerbyGame.AvatarManager.Batter.AvatarRenderer;
             renderer.View = DerbyGame.Camera.View;
             renderer.Projection = DerbyGame.Camera.Projection;
-            renderer.LightDirection = new Vector3( 0, -1, -1 );
-            renderer.LightDirection.Normalize( );
+            renderer.LightDirection = Vector3.Normalize( new Vector3( 0, -1, -1 ) );
             renderer.World = Matrix.CreateScale( DerbyGame.AvatarManager.Batter.Scale ) *
                 Matrix.CreateRotationY( MathHelper.ToRadians(
                     DerbyGame.AvatarManager.Batter.Rotation ) ) *
@@ -955,8 +953,7 @@ namespace HomeRunDerby
             AvatarRenderer renderer = DerbyGame.AvatarManager.Batter.AvatarRenderer;
             renderer.View = DerbyGame.Camera.View;
             renderer.Projection = DerbyGame.Camera.Projection;
-            renderer.LightDirection = new Vector3( 0, -1, -1 );
-            renderer.LightDirection.Normalize( );
+            renderer.LightDirection = Vector3.Normalize( new Vector3( 0, -1, -1 ) );
             renderer.World = Matrix.CreateScale( DerbyGame.AvatarManager.Batter.Scale ) *
                 Matrix.CreateRotationY( MathHelper.ToRadians(
                     DerbyGame.AvatarManager.Batter.Rotation ) ) *

@@ -229,9 +229,11 @@ namespace HomeRunDerby
             this.points = 0;
             this.displayPoints = 0;
             GameDifficulty = GameDifficulty.Easy;
-            // Difficulty text is set only here; CheckDifficulty does not change it.
+            // Difficulty text starts here; CheckDifficulty changes it with the difficulty.
             this.difficultyDisplay = "Minor Leagues";
             this.batType = BatType.Regular;
+            // An award still pending from the last game does not carry over.
+            this.isDelayPoints = false;
 
             this.ConsecutiveMisses = 0;
         }
@@ -247,12 +249,14 @@ namespace HomeRunDerby
                     if (HomeRuns >= 10)
                     {
                         GameDifficulty = GameDifficulty.Regular;
+                        difficultyDisplay = "Major Leagues";
                     }
                     break;
                 case GameDifficulty.Regular:
                     if (HomeRuns >= 20)
                     {
                         GameDifficulty = GameDifficulty.Expert;
+                        difficultyDisplay = "All-Stars";
                     }
                     break;
             }

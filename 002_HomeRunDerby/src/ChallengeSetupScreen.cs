@@ -405,6 +405,7 @@ namespace HomeRunDerby
                     case ChallengeSetupStatus.Ready:
 
                         this.avatarAnimation.Update(gameTime.ElapsedGameTime, true);
+                        this.pitcherAnimation.Update(gameTime.ElapsedGameTime, true);
                         break;
                 }
             }

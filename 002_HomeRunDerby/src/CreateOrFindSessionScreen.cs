@@ -148,6 +148,8 @@ namespace HomeRunDerby
                 }
                 else
                 {
+                    // Kept for the join, which disposes them when it completes.
+                    quickMatchAvailableSessions = availableSessions;
                     AudioManager.Instance.PlayNavSound(NavSound.Click);
                 }
             }

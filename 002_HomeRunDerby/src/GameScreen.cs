@@ -265,7 +265,7 @@ namespace HomeRunDerby
                     screenState = ScreenState.Hidden;
 
                     // The screen has just been hidden.
-                    if((lastScreenState == ScreenState.Active || lastScreenState == ScreenState.TransitionOn) && VisibleChanged != null)
+                    if(lastScreenState != ScreenState.Hidden && VisibleChanged != null)
                         VisibleChanged(this, EventArgs.Empty);
                 }
             }
@@ -283,7 +283,7 @@ namespace HomeRunDerby
             }
 
             // Remembered for the edge tests above. The hidden event fires only when the previous
-            // frame was Active or TransitionOn, and the visible event only when it was Hidden.
+            // frame was not Hidden, and the visible event only when it was Hidden.
             lastScreenState = screenState;
         }
         /// <summary>

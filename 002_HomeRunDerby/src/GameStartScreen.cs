@@ -273,6 +273,7 @@ namespace HomeRunDerby
                 renderer.LightDirection = new Vector3(0, -1, -1);
                 Vector3 lightDirection = renderer.LightDirection;
                 lightDirection.Normalize();
+                renderer.LightDirection = lightDirection;
 
 
                 renderer.World = Matrix.CreateScale(DerbyGame.AvatarManager.Batter.Scale) *
@@ -295,8 +296,7 @@ namespace HomeRunDerby
                 renderer.Projection = DerbyGame.Camera.Projection;
 
                 //can't specify a position to the drawing so use a world here as well
-                renderer.LightDirection = new Vector3(0, -1, -1);
-                renderer.LightDirection.Normalize();
+                renderer.LightDirection = Vector3.Normalize(new Vector3(0, -1, -1));
 
                 renderer.World = Matrix.CreateScale(DerbyGame.AvatarManager.Pitcher.Scale) *
                                  Matrix.CreateRotationY(MathHelper.ToRadians(DerbyGame.AvatarManager.Pitcher.Rotation)) *

@@ -42,6 +42,7 @@ namespace HomeRunDerby
             catch (Exception)
             {
                 helpFile.Close();
+                throw;
             }
             return helpSystem;
         }
@@ -55,14 +56,20 @@ namespace HomeRunDerby
             Microsoft.Xna.Framework.Storage.StorageContainer container =
                 device.OpenContainer("EasyGolf");
 
-            string folder = Path.Combine(container.Path, "swinghelpsystem.xml");
-            Stream file = File.Create(folder);
-            XmlSerializer serializer = new XmlSerializer(typeof(HelpSystem));
+            try
+            {
+                string folder = Path.Combine(container.Path, "swinghelpsystem.xml");
+                using (Stream file = File.Create(folder))
+                {
+                    XmlSerializer serializer = new XmlSerializer(typeof(HelpSystem));
 
-            serializer.Serialize(file, this);
-
-            file.Close();
-            container.Dispose();
+                    serializer.Serialize(file, this);
+                }
+            }
+            finally
+            {
+                container.Dispose();
+            }
         }
 
     }

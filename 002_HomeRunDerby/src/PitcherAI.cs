@@ -22,7 +22,7 @@ namespace HomeRunDerby
         private Pitch pitch;
 
         private float pitchSelectElapsed = 0.0f;
-        private float pitchDecisionTime = 0.0f;
+        private float pitchDecisionTime = 3.25f;
 
         public GameDifficulty Difficulty
         {

@@ -126,6 +126,8 @@ namespace HomeRunDerby
                 this.backgroundThreadExit.Set();
                 this.backgroundThread.Join();
             }
+            this.backgroundThreadExit.Close();
+            this.spriteBatch.Dispose();
             this.content.Unload();
             this.content.Dispose();
             this.content = null;

@@ -181,7 +181,7 @@ namespace HomeRunDerby
             float endAngle = MathHelper.ToRadians(50.0f);
 
             Matrix offsetMatrix = Matrix.CreateTranslation(new Vector3(0.0f, 0.0f, -300.0f));
-            for (int i = 1; i <= 10; i++)
+            for (int i = 0; i <= 10; i++)
             {
                 float step = (float)i / 10.0f;
                 Matrix rotationMatrix = Matrix.CreateRotationY(MathHelper.Lerp(startAngle, endAngle, step));

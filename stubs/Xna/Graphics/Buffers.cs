@@ -88,6 +88,13 @@ namespace Microsoft.Xna.Framework.Graphics
             this.data.Read(0, data, 0, data.Length);
         }
 
+        /// <summary>
+        /// Releases the buffer; the stand-in holds no graphics memory.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+
         #endregion
     }
 
@@ -145,6 +152,13 @@ namespace Microsoft.Xna.Framework.Graphics
         public void GetData<T>(T[] data) where T : struct
         {
             this.data.Read(0, data, 0, data.Length);
+        }
+
+        /// <summary>
+        /// Releases the buffer; the stand-in holds no graphics memory.
+        /// </summary>
+        public void Dispose()
+        {
         }
 
         #endregion

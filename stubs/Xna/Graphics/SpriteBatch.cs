@@ -72,6 +72,13 @@ namespace Microsoft.Xna.Framework.Graphics
             inBatch = false;
         }
 
+        /// <summary>
+        /// Releases the sprite batch; the stand-in holds no graphics memory.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+
         #endregion
 
         #region Draw
