@@ -810,8 +810,8 @@ namespace HomeRunDerby
             if( Gamer.SignedInGamers[DerbyGame.Player1] != null )
             {
                 SignedInGamer gamer = Gamer.SignedInGamers[DerbyGame.Player1];
-                if( gamer.Presence.PresenceMode != DerbyGame.DerbyStatus.PointCount )
-                    gamer.Presence.PresenceMode = DerbyGame.DerbyStatus.PointCount;
+                if( gamer.Presence.PresenceMode != GamerPresenceMode.Score )
+                    gamer.Presence.PresenceMode = GamerPresenceMode.Score;
 
                 gamer.Presence.PresenceValue = (int)gameTracker.Points;
             }

@@ -103,14 +103,6 @@ namespace HomeRunDerby
         {
             get { return avatarDescriptionLibrary; }
         }
-
-        /// <summary>
-        /// The presence modes this game shows for its players
-        /// </summary>
-        public static class DerbyStatus
-        {
-            public const GamerPresenceMode PointCount = GamerPresenceMode.Score;
-        }
         #endregion
 
         public DerbyGame()

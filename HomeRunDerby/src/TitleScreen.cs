@@ -116,7 +116,7 @@ namespace HomeRunDerby
 
             foreach (SignedInGamer gamer in SignedInGamer.SignedInGamers)
             {
-                gamer.Presence.PresenceMode = GamerPresenceMode.InsideStartMenu;
+                gamer.Presence.PresenceMode = GamerPresenceMode.AtMenu;
             }
 
             // Hooked here so that later visibility changes can rebuild the menu and reset
@@ -152,7 +152,7 @@ namespace HomeRunDerby
 
                     foreach (SignedInGamer gamer in SignedInGamer.SignedInGamers)
                     {
-                        gamer.Presence.PresenceMode = GamerPresenceMode.InsideStartMenu;
+                        gamer.Presence.PresenceMode = GamerPresenceMode.AtMenu;
                     }
 
                     // High scores are switched on here only when a storage device exists and the
@@ -287,7 +287,7 @@ namespace HomeRunDerby
 
                 foreach (SignedInGamer gamer in SignedInGamer.SignedInGamers)
                 {
-                    gamer.Presence.PresenceMode = GamerPresenceMode.InsideStartMenu;
+                    gamer.Presence.PresenceMode = GamerPresenceMode.AtMenu;
                 }
             }
         }

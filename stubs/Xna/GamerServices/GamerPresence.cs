@@ -10,7 +10,6 @@ namespace Microsoft.Xna.Framework.GamerServices
     {
         None,
         AtMenu,
-        InsideStartMenu,
         Score
     }
 
