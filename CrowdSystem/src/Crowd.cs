@@ -24,7 +24,7 @@ namespace CrowdSystem
 
 		private Effect effect;
 		private VertexDeclaration vertexDeclaration;
-		private Color clearBuffer;
+		private Color clearColor;
 
 		public Matrix View;
 		public Matrix Projection;
@@ -72,7 +72,7 @@ namespace CrowdSystem
 			spriteSheetView = Matrix.CreateLookAt(new Vector3(0, 0, 200), Vector3.Zero, Vector3.Up);
 			spriteSheetProjection = Matrix.CreateOrthographic(unitWidth * 5, unitHeight * 2, 1.0f, 400);
 
-			clearBuffer = new Color(new Vector4(0.38f, 0.38f, 0.38f, 0f));
+			clearColor = new Color(new Vector4(0.38f, 0.38f, 0.38f, 0f));
 		}
 
 
@@ -123,7 +123,7 @@ namespace CrowdSystem
 			DepthStencilBuffer lastStencil = Game.GraphicsDevice.DepthStencilBuffer;
 			this.GraphicsDevice.DepthStencilBuffer = stencilBuffer;
 			this.GraphicsDevice.SetRenderTarget(0, renderTarget);
-			this.GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, clearBuffer, 1.0f, 0);
+			this.GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, clearColor, 1.0f, 0);
 
 
 			float startX = -(float)unitWidth * 2;

@@ -20,7 +20,7 @@ namespace HomeRunDerby
         
         static AudioManager audioManager;
 
-        float soundFXVolue = 1.0f;
+        float soundFXVolume = 1.0f;
 
         #region TimedChange from on game
         //-*- TimedChange from OnGame -*-
@@ -125,13 +125,13 @@ namespace HomeRunDerby
         {
             get
             {
-                return soundFXVolue;
+                return soundFXVolume;
             }
             set
             {
-                soundFXVolue = MathHelper.Clamp(value, 0.0f, 1.0f);
+                soundFXVolume = MathHelper.Clamp(value, 0.0f, 1.0f);
                 if (crowdQuiet != null && crowdQuiet.State == SoundState.Playing)
-                    crowdQuiet.Volume = soundFXVolue;
+                    crowdQuiet.Volume = soundFXVolume;
             }
         }
 
@@ -307,7 +307,7 @@ namespace HomeRunDerby
 
         public void PlayQuietCrowd()
         {
-            float crowdVol = soundFXVolue;
+            float crowdVol = soundFXVolume;
             crowdVol = MathHelper.Clamp(crowdVol, 0.0f, 1.0f);
             if (crowdQuiet.State == SoundState.Stopped)
             {
@@ -346,35 +346,35 @@ namespace HomeRunDerby
             switch (r)
             {
                 case 0:
-                    cheer1.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer1.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case 1:
-                    cheer2.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer2.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case 2:
-                    cheer3.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer3.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case 3:
-                    cheer4.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer4.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case 4:
-                    cheer5.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer5.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case 5:
-                    cheer6.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer6.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case 6:
-                    cheer7.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer7.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 default:
-                    cheer2.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer2.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
             }
         }
 
         public void PlayPointSound(bool loop)
         {
-            float pointVol = soundFXVolue;
+            float pointVol = soundFXVolume;
             pointVol = MathHelper.Clamp(pointVol - 0.275f, 0.0f, 1.0f);
             if (loop)
             {
@@ -404,60 +404,60 @@ namespace HomeRunDerby
         /// <param name="soundEffect">The sound effect.</param>
         public void PlaySoundEffect(SoundFX soundEffect)
         {
-            soundFXVolue = MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f);
+            soundFXVolume = MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f);
 
             switch (soundEffect)
             {
                 case SoundFX.HitWeak:
-                    if (soundFXVolue > 0) hitWeak.Play(MathHelper.Clamp(soundFXVolue - .35f, 0.0f, 1.0f),0.0f,0.0f);
+                    if (soundFXVolume > 0) hitWeak.Play(MathHelper.Clamp(soundFXVolume - .35f, 0.0f, 1.0f),0.0f,0.0f);
                     break;
                 case SoundFX.HitMedium:
-                    if (soundFXVolue > 0) hitMedium.Play(MathHelper.Clamp(soundFXVolue + .1f, 0.0f, 1.0f), 0.0f, 0.0f);
+                    if (soundFXVolume > 0) hitMedium.Play(MathHelper.Clamp(soundFXVolume + .1f, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.HitStrong:
-                    if (soundFXVolue > 0) hitStrong.Play(MathHelper.Clamp(soundFXVolue - .15f, 0.0f, 1.0f), 0.0f, 0.0f);
+                    if (soundFXVolume > 0) hitStrong.Play(MathHelper.Clamp(soundFXVolume - .15f, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.Whoosh0:
-                    whoosh0.Play(MathHelper.Clamp(soundFXVolue-.3f, 0.0f, 1.0f), 0.0f, 0.0f);
+                    whoosh0.Play(MathHelper.Clamp(soundFXVolume-.3f, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.Explos1:
-                    explos1.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    explos1.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.Explos2:
-                    explos2.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    explos2.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.Explos3:
-                    explos3.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    explos3.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.Explos4:
-                    explos4.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    explos4.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.ScoreboardSmash1:
-                    scoreboardSmash1.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    scoreboardSmash1.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.ScoreboardSmash2:
-                    scoreboardSmash2.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    scoreboardSmash2.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.PitchFast:
-                    pitchFast.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    pitchFast.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.PitchRegular:
-                    pitchRegular.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    pitchRegular.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.PitchSlow:
-                    pitchSlow.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    pitchSlow.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.CrowdOH:
-                    crowdOH.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    crowdOH.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.Boo:
-                    boo.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    boo.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.CheerClap:
-                    cheer4.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer4.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case SoundFX.CheerLoud:
-                    cheer2.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    cheer2.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
             }
         }
@@ -467,19 +467,19 @@ namespace HomeRunDerby
             switch (navSound)
             {
                 case NavSound.Click:
-                    navClick.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    navClick.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case NavSound.Error:
-                    navError.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    navError.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case NavSound.Progress:
-                    navProgress.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    navProgress.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case NavSound.Rollover:
-                    navRollover.Play(MathHelper.Clamp(soundFXVolue - .2f, 0.0f, 1.0f), 0.0f, 0.0f);
+                    navRollover.Play(MathHelper.Clamp(soundFXVolume - .2f, 0.0f, 1.0f), 0.0f, 0.0f);
                     break;
                 case NavSound.Awesome:
-                    navAwesome.Play(MathHelper.Clamp(soundFXVolue, 0.0f, 1.0f), 0.0f, 0.0f);
+                    navAwesome.Play(MathHelper.Clamp(soundFXVolume, 0.0f, 1.0f), 0.0f, 0.0f);
 
                     break;
                 case NavSound.Awesome2:

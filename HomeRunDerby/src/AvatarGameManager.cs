@@ -37,8 +37,8 @@ namespace HomeRunDerby
         public Pitcher Pitcher;
         public Batter Batter;
 
-        private Model baseballBat;      //woodBat
-        private Model bonusBat;         //bonusbat
+        private Model woodBat;
+        private Model bonusBat;
 
         private StarParticleSystem starParticleSystem;
         /// <summary>
@@ -96,7 +96,7 @@ namespace HomeRunDerby
             for (int bone = 0; bone < AvatarRenderer.BoneCount; bone++)
                 Batter.BoneTransforms.Add(Matrix.Identity);
 
-            baseballBat = content.Load<Model>("Models/baseballbatwood");
+            woodBat = content.Load<Model>("Models/baseballbatwood");
             bonusBat = content.Load<Model>("Models/baseballbat");
             starParticleSystem = new StarParticleSystem(game, game.Content);
             starParticleSystem.Initialize();
@@ -158,7 +158,7 @@ namespace HomeRunDerby
             Matrix localOffset = Matrix.CreateRotationY(MathHelper.ToRadians(-18.0f)) *
                                  Matrix.CreateTranslation(0.01f, .025f, 0.0f);
 
-            foreach (ModelMesh mesh in baseballBat.Meshes)
+            foreach (ModelMesh mesh in woodBat.Meshes)
             {
                 foreach (BasicEffect effect in mesh.Effects)
                 {
@@ -182,7 +182,7 @@ namespace HomeRunDerby
             Matrix localOffset = Matrix.CreateRotationY(MathHelper.ToRadians(-18.0f)) *
                                  Matrix.CreateTranslation(0.01f, .025f, 0.0f);
 
-            foreach (ModelMesh mesh in baseballBat.Meshes)
+            foreach (ModelMesh mesh in woodBat.Meshes)
             {
                 foreach (BasicEffect effect in mesh.Effects)
                 {

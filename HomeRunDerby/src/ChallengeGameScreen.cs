@@ -897,9 +897,9 @@ namespace HomeRunDerby
                         Vector2.Zero, new Vector2( 1.2f, 1.1f ), SpriteEffects.None, 0 );
 
                     buffer = 50;
-                    int racktanglePointsWidth = GetPointBGWidth();
-                    namePlate = new Rectangle( ScreenManager.TitleSafeArea.Right - racktanglePointsWidth - 5 - buffer,
-                        namePlate.Bottom, racktanglePointsWidth + 5 + buffer + rightDiff, 60 );
+                    int rectanglePointsWidth = GetPointBGWidth();
+                    namePlate = new Rectangle( ScreenManager.TitleSafeArea.Right - rectanglePointsWidth - 5 - buffer,
+                        namePlate.Bottom, rectanglePointsWidth + 5 + buffer + rightDiff, 60 );
                     batch.Draw(playerBackground, namePlate, Color.White );
 
                     DrawPoints( );
@@ -971,7 +971,7 @@ namespace HomeRunDerby
         {
             Vector2 position = new Vector2( ScreenManager.TitleSafeArea.Right - 64, 556 );
             ScreenManager.SpriteBatch.Begin();
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < ChallengeGameTracker.MaxOuts; i++)
             {
                 ScreenManager.SpriteBatch.Draw(baseballTexture, position, Color.White);
                 if (i < gameTracker.Outs)

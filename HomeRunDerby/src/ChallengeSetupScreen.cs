@@ -449,7 +449,7 @@ namespace HomeRunDerby
                     device.DepthStencilBuffer = dsb;
                     device.SetRenderTarget(0, null);
 
-                    Rectangle display = new Rectangle(this.batterBackground.Center.X - 256 + (buffer / 2), this.batterBackground.Top + 10,
+                    Rectangle batterDisplay = new Rectangle(this.batterBackground.Center.X - 256 + (buffer / 2), this.batterBackground.Top + 10,
                     this.avatarRenderTarget.Width - buffer, this.avatarRenderTarget.Height - buffer);
 
                     this.ScreenManager.SpriteBatch.Begin(SpriteBlendMode.None);
@@ -457,7 +457,7 @@ namespace HomeRunDerby
                     this.ScreenManager.SpriteBatch.End();
 
                     this.ScreenManager.SpriteBatch.Begin();
-                    this.ScreenManager.SpriteBatch.Draw(this.avatarRenderTarget.GetTexture(), display, Color.White);
+                    this.ScreenManager.SpriteBatch.Draw(this.avatarRenderTarget.GetTexture(), batterDisplay, Color.White);
                     this.ScreenManager.SpriteBatch.End();
 
                     // Draw Gamertag
@@ -487,7 +487,7 @@ namespace HomeRunDerby
                 device.DepthStencilBuffer = dsb;
                 device.SetRenderTarget(0, null);
 
-                Rectangle display2 = new Rectangle(this.pitcherBackground.Center.X - 256 + (buffer / 2), this.pitcherBackground.Top + 10,
+                Rectangle pitcherDisplay = new Rectangle(this.pitcherBackground.Center.X - 256 + (buffer / 2), this.pitcherBackground.Top + 10,
                     this.avatarRenderTarget.Width - buffer, this.avatarRenderTarget.Height - buffer);
 
                 this.ScreenManager.SpriteBatch.Begin(SpriteBlendMode.None);
@@ -495,7 +495,7 @@ namespace HomeRunDerby
                 this.ScreenManager.SpriteBatch.End();
 
                 this.ScreenManager.SpriteBatch.Begin();
-                this.ScreenManager.SpriteBatch.Draw(this.avatarRenderTarget.GetTexture(), display2, Color.White);
+                this.ScreenManager.SpriteBatch.Draw(this.avatarRenderTarget.GetTexture(), pitcherDisplay, Color.White);
                 this.ScreenManager.SpriteBatch.End();
 
                 this.pitcherSelect.Draw(gameTime);

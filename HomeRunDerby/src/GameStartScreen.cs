@@ -96,14 +96,13 @@ namespace HomeRunDerby
             base.HandleInput(gameTime);
 
             // Look up input for the active player profile.
-            GamePadHelper gamePadState =
+            GamePadHelper gamePad =
                 InputHelper.GamePads[DerbyGame.Player1];
 
             // in case the current pad is disconnected use the KeyboardStates
-            bool defaultInput = ScreenManager.CheckGamePadConnected(gamePadState,
-                                                                             DerbyGame.Player1);
+            ScreenManager.CheckGamePadConnected(gamePad, DerbyGame.Player1);
 
-            if (gamePadState.BPressed || gamePadState.APressed)
+            if (gamePad.BPressed || gamePad.APressed)
             {
 
                 EndScreen();
@@ -270,10 +269,7 @@ namespace HomeRunDerby
                 renderer.Projection = DerbyGame.Camera.Projection;
 
                 //can't specify a position to the drawing so use a world here as well
-                renderer.LightDirection = new Vector3(0, -1, -1);
-                Vector3 lightDirection = renderer.LightDirection;
-                lightDirection.Normalize();
-                renderer.LightDirection = lightDirection;
+                renderer.LightDirection = Vector3.Normalize(new Vector3(0, -1, -1));
 
 
                 renderer.World = Matrix.CreateScale(DerbyGame.AvatarManager.Batter.Scale) *

@@ -14,10 +14,10 @@ namespace HomeRunDerby
 
         public GameTypeSelectScreen()
         {
-            this.VisibleChanged += new EventHandler(PlayModeSelectScreen_VisibleChanged);
+            this.VisibleChanged += new EventHandler(GameTypeSelectScreen_VisibleChanged);
         }
 
-        void PlayModeSelectScreen_VisibleChanged(object sender, EventArgs e)
+        void GameTypeSelectScreen_VisibleChanged(object sender, EventArgs e)
         {
             if (this.Visible)
             {
@@ -88,12 +88,12 @@ namespace HomeRunDerby
                 case GameType.SystemLink:
                     AudioManager.Instance.PlayNavSound(NavSound.Click);
                     DerbyGame.GameType = GameType.SystemLink;
-                    ProfileSignInScreen signair = new ProfileSignInScreen();
-                    signair.ProfileSignedIn += delegate(Object seder, System.EventArgs args)
+                    ProfileSignInScreen signIn = new ProfileSignInScreen();
+                    signIn.ProfileSignedIn += delegate(Object seder, System.EventArgs args)
                     {
                         this.ScreenManager.AddScreen(new CreateOrFindSessionScreen());
                     };
-                    this.ScreenManager.AddScreen(signair);
+                    this.ScreenManager.AddScreen(signIn);
                     break;
                 case GameType.Local:
                     AudioManager.Instance.PlayNavSound(NavSound.Click);

@@ -58,8 +58,8 @@ namespace HomeRunDerby
 
             try
             {
-                string folder = Path.Combine(container.Path, "swinghelpsystem.xml");
-                using (Stream file = File.Create(folder))
+                string path = Path.Combine(container.Path, "swinghelpsystem.xml");
+                using (Stream file = File.Create(path))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(HelpSystem));
 

@@ -94,11 +94,11 @@ namespace HomeRunDerby
                 }
                 else
                 {
-                    float value2 = elapsed / transitionTime;
+                    float amount = elapsed / transitionTime;
                     DerbyGame.Camera.ViewPosition = Vector3.SmoothStep(viewStart,
-                        viewEnd, value2);
+                        viewEnd, amount);
                     DerbyGame.Camera.TargetPosition =
-                        Vector3.SmoothStep(targetStart, targetEnd, value2);
+                        Vector3.SmoothStep(targetStart, targetEnd, amount);
                 }
             }
         }

@@ -250,33 +250,33 @@ namespace HomeRunDerby
                     // stop the ball.
 
                     // Get - velocity as a unit vector.
-                    Vector3 unitOppositeVelocity = Vector3.Normalize(ball.Velocity);
+                    Vector3 unitVelocity = Vector3.Normalize(ball.Velocity);
                     Vector3 oppositeVelocity = Vector3.Zero;
-                    Vector3.Multiply(ref unitOppositeVelocity, -1, out oppositeVelocity);
-                    Vector3 normalForceFromGround;
+                    Vector3.Multiply(ref unitVelocity, -1, out oppositeVelocity);
+                    Vector3 friction;
                     // Friction is a vector opposite the velocity whose length is 95 times seconds.
                     // For example, velocity (6, 0, 8) at 1/60 s gives about (-0.95, 0, -1.27).
                     float frictionCoefficient = 95;
-                    Vector3.Multiply(ref oppositeVelocity, frictionCoefficient, out normalForceFromGround);
+                    Vector3.Multiply(ref oppositeVelocity, frictionCoefficient, out friction);
 
                     // Each axis below is reduced by its friction component, or set to zero when
                     // that component is at least as large. Friction therefore stops the ball on
                     // that axis instead of reversing it.
-                    Vector3.Multiply(ref normalForceFromGround, (float)seconds, out normalForceFromGround);
+                    Vector3.Multiply(ref friction, (float)seconds, out friction);
 
                     // Add this force to the ball's velocity.
-                    if (Math.Abs(ball.Velocity.X) > Math.Abs(normalForceFromGround.X))
-                        ball.Velocity.X += normalForceFromGround.X;
+                    if (Math.Abs(ball.Velocity.X) > Math.Abs(friction.X))
+                        ball.Velocity.X += friction.X;
                     else
                         ball.Velocity.X = 0;
 
-                    if (Math.Abs(ball.Velocity.Z) > Math.Abs(normalForceFromGround.Z))
-                        ball.Velocity.Z += normalForceFromGround.Z;
+                    if (Math.Abs(ball.Velocity.Z) > Math.Abs(friction.Z))
+                        ball.Velocity.Z += friction.Z;
                     else
                         ball.Velocity.Z = 0;
 
-                    if (Math.Abs(ball.Velocity.Y) > Math.Abs(normalForceFromGround.Y))
-                        ball.Velocity.Y += normalForceFromGround.Y;
+                    if (Math.Abs(ball.Velocity.Y) > Math.Abs(friction.Y))
+                        ball.Velocity.Y += friction.Y;
                     else
                         ball.Velocity.Y = 0;                    
     

@@ -65,19 +65,19 @@ namespace HomeRunDerby
                 {
                     return this.EndLocation; 
                 }
-                float fpctg = elapsedPitchTime / this.pitchEndTime;
-                Vector3 pos = Vector3.SmoothStep(this.StartLocation, this.EndLocation, fpctg);
-                pos.Z = MathHelper.Lerp(this.StartLocation.Z, this.EndLocation.Z, fpctg);
-                fpctg = fpctg + .3f;
-                fpctg = MathHelper.Clamp(fpctg, 0, 1f);
-                if (fpctg > .5f)
+                float percentage = elapsedPitchTime / this.pitchEndTime;
+                Vector3 pos = Vector3.SmoothStep(this.StartLocation, this.EndLocation, percentage);
+                pos.Z = MathHelper.Lerp(this.StartLocation.Z, this.EndLocation.Z, percentage);
+                percentage = percentage + .3f;
+                percentage = MathHelper.Clamp(percentage, 0, 1f);
+                if (percentage > .5f)
                 {
-                    fpctg = 1f-fpctg;
+                    percentage = 1f-percentage;
                 }
-                pos.X = MathHelper.Lerp(pos.X, pos.X - .15f, fpctg);
+                pos.X = MathHelper.Lerp(pos.X, pos.X - .15f, percentage);
                 if (this.Speed != PitchSpeed.Fast)
                 {
-                    pos.Y = MathHelper.Lerp(pos.Y, pos.Y + .4f, fpctg);
+                    pos.Y = MathHelper.Lerp(pos.Y, pos.Y + .4f, percentage);
                 }
                 return pos;
             }

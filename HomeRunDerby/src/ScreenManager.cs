@@ -32,7 +32,7 @@ namespace HomeRunDerby
         StatusBar statusBar;
 
         // FPS
-        float deltaPFSTime = 0;
+        float deltaFPSTime = 0;
         float fps = 0;
 
         List<GameScreen> screens = new List<GameScreen>();
@@ -220,11 +220,11 @@ namespace HomeRunDerby
             TimeSpan elapsedTime = gameTime.ElapsedRealTime;
             float deltaTime = (float)elapsedTime.TotalSeconds;
             float updateFramesPerSecond = 1 / deltaTime;
-            deltaPFSTime += deltaTime;
+            deltaFPSTime += deltaTime;
 
-            if (deltaPFSTime > 1)
+            if (deltaFPSTime > 1)
             {
-                deltaPFSTime--;
+                deltaFPSTime--;
                 fps = updateFramesPerSecond;
             }
 

@@ -17,7 +17,7 @@ namespace HomeRunDerby
 {
     public class TitleScreen : GameScreen
     {
-        #region FieldsTexture2D
+        #region Fields
         /// <summary>
         /// Stays true until the second title lands; after that Update skips the animation entirely.
         /// </summary>
@@ -308,15 +308,15 @@ namespace HomeRunDerby
             // In phase two only Player1's pad is read; in phase one all pads are polled.
             if (DerbyGame.FoundMainController)
             {
-                GamePadHelper GamePad = InputHelper.GamePads[DerbyGame.Player1];
+                GamePadHelper gamePad = InputHelper.GamePads[DerbyGame.Player1];
 
                 // Checked every frame, so the screen manager can react if Player1's pad
                 // disconnects.
-                ScreenManager.CheckGamePadConnected(GamePad, DerbyGame.Player1);
+                ScreenManager.CheckGamePadConnected(gamePad, DerbyGame.Player1);
 
                 // Back or B drops the chosen controller and returns to the start prompt; the menu
                 // gets no input on that frame.
-                if (GamePad.BackPressed || GamePad.BPressed)
+                if (gamePad.BackPressed || gamePad.BPressed)
                 {
                     AudioManager.Instance.PlayNavSound(NavSound.Progress);
 
@@ -333,12 +333,12 @@ namespace HomeRunDerby
                 // higher index ends up as Player1.
                 for (int i = 0; i < 4; i++)
                 {
-                    GamePadHelper GamePad = InputHelper.GamePads[(PlayerIndex)i];
-                    if (GamePad != null)
+                    GamePadHelper gamePad = InputHelper.GamePads[(PlayerIndex)i];
+                    if (gamePad != null)
                     {
-                        if (GamePad.State.IsConnected)
+                        if (gamePad.State.IsConnected)
                         {
-                            if (GamePad.StartPressed || GamePad.APressed)
+                            if (gamePad.StartPressed || gamePad.APressed)
                             {
                                 // Maps the loop index to a PlayerIndex: 0 to One through 3 to
                                 // Four; the default case is not reached for 0 to 3.
