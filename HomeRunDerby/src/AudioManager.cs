@@ -209,7 +209,7 @@ namespace HomeRunDerby
                 }
                 else
                 {
-                    float percentage = (float)fadeElapsedTime / fadeTime;
+                    float percentage = fadeElapsedTime / fadeTime;
                     MediaPlayer.Volume = MathHelper.Lerp(preFadeVolume, 0, percentage);
                 }
             }

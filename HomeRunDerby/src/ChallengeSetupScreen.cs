@@ -252,8 +252,7 @@ namespace HomeRunDerby
                         screen.ExitScreen();
                     }
 
-                    ChallengeGameScreen screen2 = new ChallengeGameScreen();
-                    this.ScreenManager.AddScreen(screen2);
+                    this.ScreenManager.AddScreen(new ChallengeGameScreen());
 
                     HighscoreComponent.Global.Enabled = false;
 

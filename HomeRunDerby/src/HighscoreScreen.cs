@@ -191,7 +191,7 @@ namespace HomeRunDerby
                 if (leaderBoardType == LeaderBoardType.Local)
                     leaderBoardType = LeaderBoardType.Global;
                 else
-                    leaderBoardType = (LeaderBoardType)((int)leaderBoardType - 1);
+                    leaderBoardType--;
 
                 UpdateBoard();
                 AudioManager.Instance.PlayNavSound(NavSound.Rollover);
@@ -202,7 +202,7 @@ namespace HomeRunDerby
                 if (leaderBoardType == LeaderBoardType.Global)
                     leaderBoardType = LeaderBoardType.Local;
                 else
-                    leaderBoardType = (LeaderBoardType)((int)leaderBoardType + 1);
+                    leaderBoardType++;
 
                 UpdateBoard();
                 AudioManager.Instance.PlayNavSound(NavSound.Rollover);

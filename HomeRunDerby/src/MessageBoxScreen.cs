@@ -182,7 +182,7 @@ namespace HomeRunDerby
                     Color.White);
 
                 buttonArea = new Rectangle(buttonArea.Left, buttonArea.Bottom + 25, 60, 60);
-                spriteBatch.Draw(buttonB, buttonArea, Microsoft.Xna.Framework.Graphics.Color.White);
+                spriteBatch.Draw(buttonB, buttonArea, Color.White);
             }
 
             spriteBatch.End();

@@ -277,7 +277,7 @@ namespace HomeRunDerby
                 }
                 else
                 {
-                    optionZone = (OptionZone)((int)optionZone - 1);
+                    optionZone--;
                 }
                 UpdateCommands();
                 AudioManager.Instance.PlayNavSound(NavSound.Rollover);
@@ -292,7 +292,7 @@ namespace HomeRunDerby
                 }
                 else
                 {
-                    optionZone = (OptionZone)((int)optionZone + 1);
+                    optionZone++;
                 }
                 UpdateCommands();
                 AudioManager.Instance.PlayNavSound(NavSound.Rollover);
@@ -410,18 +410,18 @@ namespace HomeRunDerby
             ScreenManager.SpriteBatch.DrawString(ScreenManager.Font,
                 optionText,
                 new Vector2(optionTextPosition.X + 2, optionTextPosition.Y),
-                Color.DarkKhaki, 0, Vector2.Zero, new Vector2(1.2f, 1), 0, 0);
+                Color.DarkKhaki, 0, Vector2.Zero, new Vector2(1.2f, 1), SpriteEffects.None, 0);
 
             ScreenManager.SpriteBatch.DrawString(ScreenManager.Font,
                 optionText,
                 new Vector2(optionTextPosition.X,
                     optionTextPosition.Y + 2),
-                Color.DarkKhaki, 0, Vector2.Zero, new Vector2(1.2f, 1), 0, 0);
+                Color.DarkKhaki, 0, Vector2.Zero, new Vector2(1.2f, 1), SpriteEffects.None, 0);
 
             ScreenManager.SpriteBatch.DrawString(ScreenManager.Font,
                 optionText,
                     optionTextPosition,
-                Color.White, 0, Vector2.Zero, new Vector2(1.2f, 1), 0, 0);
+                Color.White, 0, Vector2.Zero, new Vector2(1.2f, 1), SpriteEffects.None, 0);
 
             ScreenManager.SpriteBatch.Draw(blank, borderLine,
                 Color.White);

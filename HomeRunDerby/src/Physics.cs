@@ -55,7 +55,7 @@ namespace HomeRunDerby
             Vector3 prev = ball.Position;
             // The position is advanced with the velocity from before this frame's update. For
             // example, velocity (20, 10, 0) over 0.016 s moves the ball by (0.32, 0.16, 0).
-            Vector3 next = ball.Position + Vector3.Multiply(ball.Velocity, (float)seconds);
+            Vector3 next = ball.Position + Vector3.Multiply(ball.Velocity, seconds);
 
             float rayDistance;
             Vector3 rayBottom;
@@ -262,7 +262,7 @@ namespace HomeRunDerby
                     // Each axis below is reduced by its friction component, or set to zero when
                     // that component is at least as large. Friction therefore stops the ball on
                     // that axis instead of reversing it.
-                    Vector3.Multiply(ref friction, (float)seconds, out friction);
+                    Vector3.Multiply(ref friction, seconds, out friction);
 
                     // Add this force to the ball's velocity.
                     if (Math.Abs(ball.Velocity.X) > Math.Abs(friction.X))
@@ -299,7 +299,7 @@ namespace HomeRunDerby
                     totalAcceleration = Vector3.Add(Vector3.Add(totalDrag, totalGravity), magnus);
                     // a = v/t
                     // t = v/a
-                    totalAcceleration = Vector3.Multiply(totalAcceleration, (float)seconds);
+                    totalAcceleration = Vector3.Multiply(totalAcceleration, seconds);
                     ball.Velocity = Vector3.Add(ball.Velocity, totalAcceleration);
                 }
             }
@@ -320,7 +320,7 @@ namespace HomeRunDerby
             // and v.
 
             // Move the ball.            
-            ball.Position = ball.Position + Vector3.Multiply(ball.Velocity, (float)seconds);
+            ball.Position = ball.Position + Vector3.Multiply(ball.Velocity, seconds);
 
             Vector3 totalDrag = GetDragForce(ball);
 
@@ -338,7 +338,7 @@ namespace HomeRunDerby
                 totalAcceleration = Vector3.Add(Vector3.Add(totalDrag, totalGravity), magnus);
                 // a = v/t
                 // t = v/a
-                totalAcceleration = Vector3.Multiply(totalAcceleration, (float)seconds);
+                totalAcceleration = Vector3.Multiply(totalAcceleration, seconds);
                 ball.Velocity = Vector3.Add(ball.Velocity, totalAcceleration);
             }
         }
