@@ -82,9 +82,6 @@ namespace Microsoft.Xna.Framework
         /// </summary>
         public void Dispose()
         {
-            IDisposable device = graphicsDevice as IDisposable;
-            if (device != null)
-                device.Dispose();
             graphicsDevice = null;
         }
     }

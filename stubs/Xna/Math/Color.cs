@@ -16,7 +16,7 @@ namespace Microsoft.Xna.Framework.Graphics
         private byte a;
 
         public Color(byte r, byte g, byte b)
-            : this(r, g, b, (byte)255)
+            : this(r, g, b, 255)
         {
         }
 
