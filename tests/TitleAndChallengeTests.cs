@@ -10,9 +10,10 @@ using Xunit;
 namespace HomeRunDerby.Tests
 {
     /// <summary>
-    /// Jobs 1 to 9, each run from the start with controller commands.
+    /// The title, the main menu, the challenge from its setup to game over, pause and high scores,
+    /// each run from the start with controller commands.
     /// </summary>
-    public class JobTests1
+    public class TitleAndChallengeTests
     {
         // Signed in on controller One, START at the title, then the main menu is up.
         private const string Menu = "wait 600\nsignin Slugger\nstart\nwait 60\n";
@@ -60,7 +61,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job1_TitlesFlyInThenCrowdCheersAndFireworksGoOff()
+        public void TitlesFlyInThenCrowdCheersAndFireworksGoOff()
         {
             foreach (int frames in new[] { 30, 170 })
             {
@@ -83,7 +84,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job2_AnyControllerBecomesPlayerOneAndStorageIsAskedForThenBReturns()
+        public void AnyControllerBecomesPlayerOneAndStorageIsAskedForThenBReturns()
         {
             DerbyGame.StorageDevice = null;
             GameRun run = GameRun.Start("wait 600\n2:plug\nwait 1\n2:a\nwait 60\n2:b\nwait 30");
@@ -99,7 +100,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job3_MainMenuWrapsAndListsUnlockOnlyInTrial()
+        public void MainMenuWrapsAndListsUnlockOnlyInTrial()
         {
             GameRun run = GameRun.Start(Menu + "up\nwait 10\ndown\nwait 10\ndown\nwait 10");
             string[] selected = Lines(run).Where(l => l.StartsWith("> ")).ToArray();
@@ -122,7 +123,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job4_SetupCyclesPitchersShowsHelpAndHandsControlToAnotherGamer()
+        public void SetupCyclesPitchersShowsHelpAndHandsControlToAnotherGamer()
         {
             GameRun run = GameRun.Start(Menu + "a\nwait 60\nright\nwait 20\nleft\nwait 20\nleft\nwait 20\n" +
                 "y\nwait 60\nb\nwait 20\na\nwait 20\na\nwait 20\na\nwait 20\na\nwait 60\n2:signin Rookie\nwait 5\nx\nwait 30\na\nwait 60");
@@ -141,7 +142,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job4_SetupAsksForSignInRefusesLockedPitchersAndLonePlayerChange()
+        public void SetupAsksForSignInRefusesLockedPitchersAndLonePlayerChange()
         {
             GameRun run = GameRun.Start("wait 600\nstart\nwait 60\na\nwait 60\nsignin Slugger\nwait 30\n" +
                 "right\nwait 10\nright\nwait 10\na\nwait 30\na\nwait 20\nx\nwait 30\na\nwait 20\nb\nwait 60");
@@ -158,7 +159,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job5_SwingsInTheWindowHitEarlyLateAndNoSwingAreOutsAndFiveOutsEnd()
+        public void SwingsInTheWindowHitEarlyLateAndNoSwingAreOutsAndFiveOutsEnd()
         {
             Seed(0);
             GameRun run = GameRun.Start(Play + EarlyLateHit + "wait 2000");
@@ -175,7 +176,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job6_AHomeRunThatMeetsATargetScoresItsBonus()
+        public void AHomeRunThatMeetsATargetScoresItsBonus()
         {
             // With this seed the red target (+5) is up where the third pitch's home run flies.
             Seed(32);
@@ -186,7 +187,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job7_GameOverOffersTryAgainAndTheTrialLeavesThroughThePurchaseScreen()
+        public void GameOverOffersTryAgainAndTheTrialLeavesThroughThePurchaseScreen()
         {
             GameRun run = GameRun.Start(Play + "wait 2100\na\nwait 2100\nb\nwait 120\na\nwait 120");
             string output = run.Output;
@@ -202,7 +203,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job7_FullVersionGameOverSavesANewHighScore()
+        public void FullVersionGameOverSavesANewHighScore()
         {
             try
             {
@@ -229,7 +230,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job8_StartPausesTheGameSlidersChangeAndQuitAsksFirst()
+        public void StartPausesTheGameSlidersChangeAndQuitAsksFirst()
         {
             GameRun run = GameRun.Start(Play + "wait 60\nstart\nwait 20\ndown\nwait 10\nleft\nwait 400\n" +
                 "down\nwait 10\na\nwait 20\nb\nwait 20\nb\nwait 400");
@@ -246,7 +247,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job8_UnpluggedControllerPausesXRestoresDefaultsAndQuitGoesToTitle()
+        public void UnpluggedControllerPausesXRestoresDefaultsAndQuitGoesToTitle()
         {
             GameRun run = GameRun.Start(Play + "wait 60\nunplug\nwait 20\nplug\nwait 5\na\nwait 20\n" +
                 "down\nwait 10\nleft\nwait 10\nx\nwait 10\ndown\nwait 10\na\nwait 20\na\nwait 60");
@@ -260,7 +261,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job9_HighScoresListTheSavedScoresBestFirstByBoard()
+        public void HighScoresListTheSavedScoresBestFirstByBoard()
         {
             string storage = Path.Combine(Path.GetTempPath(), "hrd-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(storage, "HomeRunDerby"));

@@ -8,8 +8,8 @@ using Xunit;
 
 namespace HomeRunDerby.Tests
 {
-    /// <summary>Job 17's effects that need a hit: ball trail, hit cameras, batter shadow.</summary>
-    public class EffectsJobTests
+    /// <summary>The effects that need a hit: ball trail, hit cameras, batter shadow.</summary>
+    public class HitEffectsTests
     {
         private static object Field(object owner, string name)
         {
@@ -57,7 +57,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job17_AHomeRunLeavesATrailTheHitCameraFollowsAndTheBatterCastsAShadow()
+        public void AHomeRunLeavesATrailTheHitCameraFollowsAndTheBatterCastsAShadow()
         {
             // Seeds 0, 1, 2 pick the side, follow, batter camera for the first pitch's home run.
             HashSet<Type> viewers = new HashSet<Type>();

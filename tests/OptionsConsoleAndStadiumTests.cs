@@ -15,10 +15,10 @@ using Xunit;
 namespace HomeRunDerby.Tests
 {
     /// <summary>
-    /// Jobs 10 to 17 (options, unlock, exit, controller and storage lost, sharing, crowd, effects),
+    /// Options, unlock, exit, controller and storage lost, sharing, the crowd and the effects,
     /// each run from the start with controller commands.
     /// </summary>
-    public class JobTests2
+    public class OptionsConsoleAndStadiumTests
     {
         const string Menu = "wait 600\nsignin Slugger\nstart\nwait 60\n";
         const string Options = Menu + "down\nwait 10\ndown\nwait 10\na\nwait 60\n";
@@ -86,7 +86,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job10_OptionsChangeTheGameAndOpenTheirPages()
+        public void OptionsChangeTheGameAndOpenTheirPages()
         {
             StadiumMode clock = DateTime.Now.Hour < 7 || DateTime.Now.Hour > 18 ? StadiumMode.Night : StadiumMode.Day;
             StadiumMode other = clock == StadiumMode.Day ? StadiumMode.Night : StadiumMode.Day;
@@ -114,7 +114,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job10_FullVersionClearsScoresAfterConfirming()
+        public void FullVersionClearsScoresAfterConfirming()
         {
             string storage = Path.Combine(Path.GetTempPath(), "hrd-" + Guid.NewGuid().ToString("N"));
             string file = Path.Combine(storage, "HomeRunDerby", "HomeRunChallengeHighScores.txt");
@@ -145,7 +145,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job11_UnlockNeedsAProfileWithPurchaseRights()
+        public void UnlockNeedsAProfileWithPurchaseRights()
         {
             GameRun run = GameRun.Start("wait 600\nstart\nwait 60\ndown\nwait 10\ndown\nwait 10\ndown\nwait 10\n" +
                 "a\nwait 30\na\nwait 30\nsignin Slugger\nwait 10\na\nwait 30");
@@ -156,7 +156,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job12_ExitGameInTrialShowsThePurchaseScreenWhereBEnds()
+        public void ExitGameInTrialShowsThePurchaseScreenWhereBEnds()
         {
             // Each run would take over 1300 frames if the game did not end by itself.
             int frames = 0;
@@ -189,7 +189,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job13_UnpluggedControllerIsReportedUntilAOnIt()
+        public void UnpluggedControllerIsReportedUntilAOnIt()
         {
             GameRun run = GameRun.Start(Options + "unplug\nwait 30\nplug\nwait 30\na\nwait 60");
 
@@ -199,7 +199,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job14_StorageDeviceGoneReturnsToTheTitle()
+        public void StorageDeviceGoneReturnsToTheTitle()
         {
             string storage = Path.Combine(Path.GetTempPath(), "hrd-" + Guid.NewGuid().ToString("N"));
             GameRun.SetPaid(true);
@@ -220,7 +220,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job15_SharingHostsASessionUntilTurnedOff()
+        public void SharingHostsASessionUntilTurnedOff()
         {
             GameRun.SetPaid(true);
             try
@@ -262,7 +262,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job15_ScoresReachTheOtherConsoleWhileSharing()
+        public void ScoresReachTheOtherConsoleWhileSharing()
         {
             GameRun.SetPaid(true);
             try
@@ -309,7 +309,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job16_TheStadiumCrowdCheersAndBoos()
+        public void TheStadiumCrowdCheersAndBoos()
         {
             Probe cheer = null, boo = null;
             GameRun run = GameRun.Start(Challenge + "wait 1500", null, game =>
@@ -332,7 +332,7 @@ namespace HomeRunDerby.Tests
         }
 
         [Fact]
-        public void Job17_EffectsFollowTheStadiumMode()
+        public void EffectsFollowTheStadiumMode()
         {
             GameRun run = GameRun.Start(Menu + "wait 30");
             Stadium stadium = DerbyGame.Stadium;
