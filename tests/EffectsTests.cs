@@ -21,14 +21,16 @@ namespace HomeRunDerby.Tests
             AvatarBlendedAnimation blender = new AvatarBlendedAnimation(stand);
             Assert.Same(stand.BoneTransforms, blender.BoneTransforms);
 
-            // During the 0.25 s blend the pose is a mix of both clips, and both keep playing.
+            // During the 0.25 s blend the pose is a mix of both clips, and both keep playing; the
+            // clip blended into goes on from where it stands.
+            clap.CurrentPosition = TimeSpan.FromSeconds(0.5);
             blender.Play(clap);
             Assert.NotSame(clap.BoneTransforms, blender.BoneTransforms);
             Assert.Equal(AvatarRenderer.BoneCount, blender.BoneTransforms.Count);
             blender.Update(TimeSpan.FromSeconds(0.2), true);
             Assert.NotSame(clap.BoneTransforms, blender.BoneTransforms);
             Assert.Equal(TimeSpan.FromSeconds(0.2), stand.CurrentPosition);
-            Assert.Equal(TimeSpan.FromSeconds(0.2), clap.CurrentPosition);
+            Assert.Equal(TimeSpan.FromSeconds(0.7), clap.CurrentPosition);
 
             // Playing the clip already playing starts it again from its beginning; after the
             // blend time only the new clip is left and played.

@@ -72,15 +72,17 @@ namespace HomeRunDerby
         #region Playback
 
         /// <summary>
-        /// Starts blending into the given animation, from its beginning. A blend already running
+        /// Starts blending into the given animation, from where it stands. A blend already running
         /// is cut short: the animation it was heading for becomes the one blended away from. The
-        /// animation already playing just starts again.
+        /// animation already playing just starts again from its beginning.
         /// </summary>
         public void Play(AvatarAnimation animation)
         {
-            animation.CurrentPosition = TimeSpan.Zero;
             if (animation == currentAnimation)
+            {
+                animation.CurrentPosition = TimeSpan.Zero;
                 return;
+            }
 
             previousAnimation = currentAnimation;
             currentAnimation = animation;
